@@ -1,0 +1,11 @@
+using System.Windows.Forms;
+
+namespace TORBENIX.Authoring.Jobs
+{
+    internal enum PanelSide {
+      Top,
+      Buttom,
+      Left,
+      Right
+    }
+}

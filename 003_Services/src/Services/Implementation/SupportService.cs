@@ -1,0 +1,24 @@
+using System;
+using System.Collections.Generic;
+using System.Net;
+
+namespace TORBENIX.Services {
+    public class SupportService : SupportV04.SupportV04Service {
+
+        #region Manually manipulate sections of the URL by overriding the getwebrequest method
+
+
+        protected override WebRequest GetWebRequest(Uri uri) {
+            TORBENIX.Services.RequestInfo.ServiceCall[] calls = new RequestInfo.ServiceCall[staticCallsMade.Count];
+            staticCallsMade.CopyTo(calls, 0);
+            TORBENIX.Services.RequestInfo.Instance.StoreGetWebRequest(uri, calls, false);
+
+            return base.GetWebRequest(uri);
+        }
+
+
+
+        #endregion
+
+    }
+}

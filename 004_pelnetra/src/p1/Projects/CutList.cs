@@ -1,0 +1,64 @@
+using System;
+using System.Collections.Generic;
+using TORBENIX.Basics;
+using TORBENIX.HDReplaceD2V.Indexing;
+using TORBENIX.Projects;
+
+namespace TORBENIX.Projects
+{
+    public class CutList : BaseAreaList<CutArea, CutList>
+    {
+        public static CutList GetReversedCutList(VideoTrack track)
+        {
+            CutList CutReverse = new CutList();
+
+            if (track.Cuts.Count > 0)
+            {
+                CutList tempCuts = (CutList)track.Cuts.Clone();
+
+                CutArea area = new CutArea();
+                area.StartTime = track.StartTime;
+
+                CutArea tempArea;
+                while ((tempArea = tempCuts.Find(delegate(CutArea cut) { return cut.StartTime > area.StartTime; })) != null)
+                {
+                    area.EndTime = tempArea.StartTime;
+                    CutReverse.Add((CutArea)area.Clone());
+                    area.StartTime = tempArea.EndTime;
+                    tempCuts.Remove(tempArea);
+                }
+                area.EndTime = track.EndTime;
+                CutReverse.Add((CutArea)area.Clone());
+            }
+            return CutReverse;
+        }
+        
+        public static CutList GetCutList(NeutralAreaList list)
+        {
+            CutList result = new CutList();
+            CutArea area;
+            foreach (NeutralArea item in list)
+            {
+                area = new CutArea();
+                area.Start = item.Start;
+                area.End = item.End;
+                area.Normalize();
+                result.Add(area);
+            }
+            return result;
+        }
+
+        public Timestamp Duration
+        {
+            get
+            {
+                Timestamp diff = new Timestamp(0);
+                foreach (CutArea item in base.ToArray())
+                {
+                    diff += item.Duration;
+                }
+                return diff;
+            }
+        }
+    }
+}

@@ -1,0 +1,195 @@
+using System;
+using System.Data.SqlClient;
+using System.Xml.Serialization;
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+using System.Windows.Forms;
+using TORBENIX.Basics;
+
+namespace TORBENIX.Projects
+{
+	#region public class UndoController
+	/// <summary>
+	/// The UndoController is used to keep a list of undo- and redo-states.
+	/// </summary>
+	public class UndoController
+	{
+		const int MAX_UNDO = 5;
+		
+		static string SaveToken;
+		static bool dirty;
+		static List<UndoState> undoHistory;
+		static List<UndoState> redoHistory;
+		static EventHandler<GenericEventArgs<Project>> update;
+		
+		#region internal class UndoState
+		internal class UndoState
+		{
+			#region public UndoState(string token, Project project)
+			public UndoState(string token, Project project)
+			{
+			}
+			#endregion
+			
+			string token;
+			Project project;
+		}
+		#endregion
+		
+		#region public static void Snapshot()
+		/// <summary>
+		/// Makes a snapshot of the current project, and saves it
+		/// to the list.<br />
+		/// Note: when Dirty was false, and the undo-list already
+		/// existed, the undo-list is reset right before saving the
+		/// snapshot. So after a call to Snapshot, at most there will 
+		/// one undo-entry.
+		/// </summary>
+		public static void Snapshot()
+		{
+		}
+		#endregion
+		
+		#region public static void Snapshot(string token)
+		/// <summary>
+		/// Makes a snapshot using the given token.
+		/// </summary>
+		/// <param name="token"></param>
+		public static void Snapshot(string token)
+		{
+		}
+		#endregion
+
+		#region public static void Clear()
+		/// <summary>
+		/// Clears the undo- and redo-lists.
+		/// </summary>
+		public static void Clear()
+		{
+		}
+		#endregion
+    	
+    	#region public static void Saved()
+    	/// <summary>
+    	/// Should be called when a save operation sucessfuly
+    	/// saved the project.
+    	/// </summary>
+    	public static void Saved()
+    	{
+    	}
+    	#endregion
+		
+		#region public static void Undo()
+		/// <summary>
+		/// Performs an Undo.
+		/// </summary>
+		public static void Undo()
+		{
+		}
+		#endregion
+		
+		#region public static void Redo()
+		/// <summary>
+		/// Performs a Redo.
+		/// </summary>
+		public static void Redo()
+		{
+    	}
+		#endregion
+		
+		#region public static bool CanUndo
+		/// <summary>
+		/// Checks if there is an undo state.
+		/// </summary>
+		public static bool CanUndo
+		{
+			get
+			{
+				return false;
+			}
+		}
+		#endregion
+		
+		#region public static bool CanRedo
+		/// <summary>
+		/// Checks if there is a redo state.
+		/// </summary>
+		public static bool CanRedo
+		{
+			get
+			{
+				return false;
+			}
+		}
+		#endregion
+				
+		#region public static bool Dirty
+		/// <summary>
+		/// Returns true if the data has changed, or sets the dirty
+		/// member manually.
+		/// </summary>
+		public static bool Dirty
+		{
+			get
+			{
+				return false;
+			}
+			set
+			{
+			}
+		}
+		#endregion
+		
+		#region internal static List<UndoState> UndoHistory
+		internal static List<UndoState> UndoHistory
+		{
+			get
+			{
+				return null;
+			}
+			set
+			{
+			}
+		}
+		#endregion
+		
+		#region internal static List<UndoState> RedoHistory
+		internal static List<UndoState> RedoHistory
+		{
+			get
+			{
+				return null;
+			}
+			set
+			{
+			}
+		}
+		#endregion
+		
+        #region public static event EventHandler<GenericEventArgs<Project>> Update;
+        /// <summary>
+        /// Raises a staticEvent
+        /// </summary>
+        public static event EventHandler<GenericEventArgs<Project>> Update
+        {
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            add
+            {
+            }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            remove
+            {
+            }
+        }
+        /// <summary>
+        /// Raises the Update event,
+        /// </summary>
+        public static void RaiseUpdate(Project project)
+        {
+        }
+        #endregion
+
+    }
+    #endregion
+
+}
