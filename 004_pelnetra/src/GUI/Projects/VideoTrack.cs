@@ -7,9 +7,7 @@ using System.Drawing;
 using System.Collections.Specialized;
 using System.Xml.Serialization;
 using TORBENIX.Basics;
-using TORBENIX.Util;
 using TORBENIX.Projects.DiskMenus;
-using TORBENIX.Cutting;
 
 namespace TORBENIX.Projects
 {
@@ -100,6 +98,10 @@ namespace TORBENIX.Projects
             set { description = value; }
         }
         private string description;
+
+        // the episode title, edited in the recording info dialog
+        [XmlElement]
+        public string Subtitle { get; set; }
 
         [XmlElement]
         public PacketSize PacketSize
@@ -430,6 +432,19 @@ namespace TORBENIX.Projects
         }
         private Timestamp m_lastPts;
 
+        // first and last PTS as raw values
+        [XmlIgnore]
+        public long Start
+        {
+            get { return FirstPts.Ticks; }
+        }
+
+        [XmlIgnore]
+        public long End
+        {
+            get { return LastPts.Ticks; }
+        }
+
         [XmlElement]
         public Timestamp FirstPcr
         {
@@ -463,6 +478,18 @@ namespace TORBENIX.Projects
             set { image = value; }
         }
         private Image image;
+
+        // number of menu buttons linking to this recording
+        [XmlIgnore]
+        public int MenuUsageCount { get; set; }
+
+        // size of the remuxed recording in bytes
+        [XmlIgnore]
+        public long RemuxSize { get; set; }
+
+        // false when the recording cannot be authored
+        [XmlIgnore]
+        public bool IsOK { get; set; }
 
         public int CompareTo(object obj)
         {
@@ -545,6 +572,7 @@ namespace TORBENIX.Projects
 
             // set [XmlIgnore]'d members
             track.Key = this.Key;
+            track.FilePath = this.FilePath;
             if (this.patData != null)
                 track.patData = (byte[])this.patData.Clone();
             if (this.pmtData != null)

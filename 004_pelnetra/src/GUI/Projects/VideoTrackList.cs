@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using TORBENIX.Util;
 
 namespace TORBENIX.Projects
 {

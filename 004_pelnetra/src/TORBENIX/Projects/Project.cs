@@ -1,11 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
-using DShowNET;
 using TORBENIX;
-using TORBENIX.Presets;
-using TORBENIX.Settings;
-using TORBENIX.Graph;
 using TORBENIX.Projects.DiskMenus;
 
 namespace TORBENIX.Projects
@@ -50,7 +46,8 @@ namespace TORBENIX.Projects
 
         public Project()
         {
-           
+            videotrackfiles = new string[0];
+            menufiles = new string[0];
         }
 
 
@@ -151,6 +148,8 @@ namespace TORBENIX.Projects
         {
             get
             {
+                if (videotracks == null)
+                    return videotrackfiles;
                 string[] a = new string[videotracks.Count];
                 for (int i = 0; i < videotracks.Count; i++)
                     a[i] = (videotracks[i] as VideoTrack).FileName;
@@ -181,6 +180,7 @@ namespace TORBENIX.Projects
             set { currentMenu = value; }
         }
 
+        [XmlIgnoreAttribute]
         public MenuList DiskMenus
         {
             get { return menus; }
@@ -196,6 +196,8 @@ namespace TORBENIX.Projects
         {
             get
             {
+                if (menus == null)
+                    return menufiles;
                 string[] a = new string[menus.Count];
                 for (int i = 0; i < menus.Count; i++)
                     a[i] = menus[i].Name + ".menu";
@@ -218,7 +220,7 @@ namespace TORBENIX.Projects
             o.menufiles = (string[])this.menufiles.Clone();
 
             //clone all videotracks
-            o.VideoTracks = this.VideoTracks.Clone(this.videotracks);
+            o.VideoTracks = (VideoTrackList)this.VideoTracks.Clone();
 
             //clone menus
             o.menus = (MenuList)this.menus.Clone();
@@ -238,7 +240,7 @@ namespace TORBENIX.Projects
             Project o = (Project)this.MemberwiseClone();
 
             //clone all videotracks
-            o.VideoTracks = this.VideoTracks.Clone(this.videotracks);
+            o.VideoTracks = (VideoTrackList)this.VideoTracks.Clone();
 
             //clone some videotrack vars manually, I've not yet spent the time to do it properly with reflection
             for (int i = 0; i < o.VideoTracks.Count; i++)
@@ -256,7 +258,7 @@ namespace TORBENIX.Projects
             o.Recording = this.Recording;
 
             //recreate StartupMenu reference
-            o.DiskMenus.StartupMenu = (DiskMenu) o.DiskMenus.Find(this.DiskMenus.StartupMenu.Name);
+            o.DiskMenus.StartupMenu = (DiskMenu) o.DiskMenus[this.DiskMenus.StartupMenu.Name];
             
 
             return o;

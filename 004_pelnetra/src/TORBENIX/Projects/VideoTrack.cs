@@ -1,6 +1,3 @@
-using DShowNET;
-using DShowNET.Helper;
-using TORBENIX.Helper;
 
 namespace TORBENIX.Projects
 {

@@ -12,12 +12,12 @@ namespace TORBENIX.Projects
         {
             CutList CutReverse = new CutList();
 
-            if (track.Cuts.Count > 0)
+            if (track.CutList.Count > 0)
             {
-                CutList tempCuts = (CutList)track.Cuts.Clone();
+                CutList tempCuts = (CutList)track.CutList.Clone();
 
                 CutArea area = new CutArea();
-                area.StartTime = track.StartTime;
+                area.StartTime = track.FirstPts;
 
                 CutArea tempArea;
                 while ((tempArea = tempCuts.Find(delegate(CutArea cut) { return cut.StartTime > area.StartTime; })) != null)
@@ -27,7 +27,7 @@ namespace TORBENIX.Projects
                     area.StartTime = tempArea.EndTime;
                     tempCuts.Remove(tempArea);
                 }
-                area.EndTime = track.EndTime;
+                area.EndTime = track.LastPts;
                 CutReverse.Add((CutArea)area.Clone());
             }
             return CutReverse;

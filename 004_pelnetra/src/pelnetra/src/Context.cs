@@ -26,10 +26,11 @@ namespace TORBENIX.Projects
     	{
     		get
     		{
-    			return null;
+    			return selectedRecordings;
     		}
     		set
     		{
+    			selectedRecordings = value;
     		}
     	}
     	#endregion
@@ -42,7 +43,9 @@ namespace TORBENIX.Projects
 		{
 			get
 			{
-				return null;
+				if (selectedRecordings == null || selectedRecordings.Count == 0)
+					return null;
+				return selectedRecordings[0];
 			}
 		}
 		#endregion
@@ -52,10 +55,11 @@ namespace TORBENIX.Projects
 		{
 			get
 			{
-				return null;
+				return position;
 			}
 			set
 			{
+				position = value;
 			}
 		}
 		#endregion
@@ -65,10 +69,11 @@ namespace TORBENIX.Projects
 		{
 			get
 			{
-				return 0;
+				return filePosition;
 			}
 			set
 			{
+				filePosition = value;
 			}
 		}
 		#endregion
@@ -78,7 +83,9 @@ namespace TORBENIX.Projects
     	{
     		get
     		{
-    			return null;
+    			if (Current == null)
+    				return null;
+    			return Current.Menu;
     		}
     	}
     	#endregion
@@ -88,7 +95,7 @@ namespace TORBENIX.Projects
         {
             get
             {
-                return null;
+                return ProjectManager.Current;
             }
         }
         #endregion

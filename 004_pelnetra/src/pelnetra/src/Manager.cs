@@ -1,9 +1,13 @@
 using System;
+using System.IO;
+using System.Text;
+using System.Collections.Specialized;
 using System.Data.SqlClient;
 using System.Xml.Serialization;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using TORBENIX.Basics;
+using TORBENIX.Projects.DiskMenus;
 
 namespace TORBENIX.Projects
 {
@@ -31,10 +35,11 @@ namespace TORBENIX.Projects
 		{
 			get
 			{
-				return null;
+				return current;
 			}
 			set
 			{
+				current = value;
 			}
 		}
 		#endregion
@@ -45,6 +50,14 @@ namespace TORBENIX.Projects
 		/// </summary>
 		public static void Close()
 		{
+			Project project = current;
+			if (project == null)
+				return;
+			current = null;
+			Context.SelectedRecordings = null;
+			UndoController.Clear();
+			UndoController.Dirty = false;
+			RaiseProjectClosed(project);
 		}
 		#endregion
     	
@@ -54,7 +67,7 @@ namespace TORBENIX.Projects
 		/// </summary>
     	public static Project New()
     	{
-    		return null;
+    		return New("New Project");
     	}
     	#endregion
     	
@@ -64,7 +77,14 @@ namespace TORBENIX.Projects
 		/// </summary>
 		public static Project New(string name)
 		{
-			return null;
+			Close();
+			Project project = new Project();
+			project.Name = name;
+			project.VideoTracks = new VideoTrackList();
+			project.DiskMenus = new MenuList();
+			current = project;
+			RaiseProjectLoaded(project);
+			return project;
 		}
 		#endregion
 		
@@ -74,6 +94,7 @@ namespace TORBENIX.Projects
 		/// </summary>
 		public static void Save()
 		{
+			Save(current.Name);
 		}
 		#endregion
     	
@@ -83,6 +104,7 @@ namespace TORBENIX.Projects
 		/// </summary>
 		public static void Save(string name)
 		{
+			Save(name, true);
 		}
 		#endregion
 		
@@ -92,6 +114,7 @@ namespace TORBENIX.Projects
 		/// </summary>
 		public static void SaveAuto()
 		{
+			Save(current.Name, false);
 		}
 		#endregion
     	
@@ -102,6 +125,37 @@ namespace TORBENIX.Projects
 		/// </summary>
 		public static void Save(string name, bool changeName)
 		{
+			Project project = changeName ? current : (Project)current.Clone();
+			project.Name = name;
+			string folder = ProjectFolder(name);
+			Directory.CreateDirectory(folder);
+
+			// the recordings and menus beside the project file
+			foreach (VideoTrack track in project.VideoTracks)
+			{
+				track.FilePath = Path.Combine(folder, track.FileName + ".xml");
+				track.Save();
+			}
+			foreach (DiskMenu menu in project.DiskMenus)
+				menu.Save();
+
+			XmlSerializer ser = new XmlSerializer(typeof(Project));
+			using (StreamWriter writer = new StreamWriter(folder + ".xml", false, Encoding.UTF8))
+				ser.Serialize(writer, project);
+
+			if (changeName)
+			{
+				UndoController.Saved();
+				RaiseProjectChanged(project);
+			}
+		}
+
+		// the folder of the project's recordings and menus; the project file is this folder's name + ".xml"
+		static string ProjectFolder(string name)
+		{
+			Project project = new Project();
+			project.Name = name;
+			return Path.Combine(Project.DefaultProjectName, project.ValidName);
 		}
 		#endregion
 		
@@ -111,7 +165,7 @@ namespace TORBENIX.Projects
 		/// </summary>
 		public static bool CheckProjectExists(string name)
 		{
-			return false;
+			return File.Exists(ProjectFolder(name) + ".xml");
 		}
 		#endregion
 		
@@ -121,7 +175,7 @@ namespace TORBENIX.Projects
 		/// </summary>
 		public static Project Load(string name)
 		{
-			return null;
+			return Load(name, false);
 		}
 		#endregion
 		
@@ -132,7 +186,37 @@ namespace TORBENIX.Projects
 		/// </summary>
 		public static Project Load(string name, bool keepName)
 		{
-			return null;
+			string folder = ProjectFolder(name);
+			Project project;
+			XmlSerializer ser = new XmlSerializer(typeof(Project));
+			using (StreamReader reader = new StreamReader(folder + ".xml", Encoding.UTF8))
+				project = (Project)ser.Deserialize(reader);
+
+			VideoTrackList tracks = new VideoTrackList();
+			foreach (string file in project.VideoTrackFiles)
+			{
+				VideoTrack track = new VideoTrack();
+				track.FilePath = Path.Combine(folder, file + ".xml");
+				if (File.Exists(track.FilePath))
+					track = VideoTrack.Load(track.FilePath);
+				track.UpdateFileSize();
+				tracks.Add(track);
+			}
+			MenuList menus = new MenuList();
+			foreach (string file in project.MenuFiles)
+				menus.Add(DiskMenu.Load(project.ValidName, file));
+			project.VideoTracks = tracks;
+			project.DiskMenus = menus;
+
+			if (keepName && current != null)
+				project.Name = current.Name;
+			else
+				project.Name = name;
+
+			Close();
+			current = project;
+			RaiseProjectLoaded(project);
+			return project;
 		}
 		#endregion
     	
@@ -142,7 +226,14 @@ namespace TORBENIX.Projects
 		/// </summary>
 		public static VideoTrackList AddVideoTracks()
 		{
-			return null;
+			using (OpenFileDialog dialog = new OpenFileDialog())
+			{
+				dialog.Multiselect = true;
+				dialog.Filter = "Recordings (*.ts;*.m2ts;*.mpg)|*.ts;*.m2ts;*.mpg|All files (*.*)|*.*";
+				if (dialog.ShowDialog() != DialogResult.OK)
+					return new VideoTrackList();
+				return AddVideoTracks(dialog.FileNames);
+			}
 		}
 		#endregion
 
@@ -152,7 +243,20 @@ namespace TORBENIX.Projects
 		/// </summary>
 		public static VideoTrackList AddVideoTracks(string[] fileNames)
 		{
-			return null;
+			VideoTrackList tracks = new VideoTrackList();
+			if (fileNames.Length == 0)
+				return tracks;
+			UndoController.Snapshot();
+			foreach (string fileName in fileNames)
+			{
+				VideoTrack track = CreateVideoTrack(fileName);
+				current.VideoTracks.Add(track);
+				tracks.Add(track);
+			}
+			if (tracks.Count > 1)
+				RaiseAskMergeTracks(tracks);
+			RaiseProjectChanged(current);
+			return tracks;
 		}
 		#endregion
 
@@ -164,7 +268,26 @@ namespace TORBENIX.Projects
 		/// <param name="filename">The filename of the videofile.</param>
 		public static VideoTrack CreateVideoTrack(string filename)
 		{
-			return null;
+			VideoTrack track = new VideoTrack();
+			track.Name = Path.GetFileNameWithoutExtension(filename);
+			track.FilePath = Path.Combine(ProjectFolder(current.Name), track.ValidName + ".xml");
+			track.FileSegments = new StringCollection();
+			track.FileSegments.Add(filename);
+			track.PacketSize = filename.EndsWith(".m2ts", StringComparison.OrdinalIgnoreCase) ? PacketSize.M2TS : PacketSize.TS;
+			track.CutList = new CutList();
+			track.ErrorList = new ErrorList();
+			track.FormatList = new VideoFormatList();
+			track.AudioTracks = new AudioTrackList();
+			track.OtherTracks = new OtherTrackList();
+			track.ChapterList = new ChapterList();
+
+			// the media info: is the source there, and how big is it
+			FileInfo info = new FileInfo(filename);
+			track.Scanned = info.Exists;
+			track.IsSourceMissing = !info.Exists;
+			if (info.Exists)
+				track.Size = info.Length;
+			return track;
 		}
 		#endregion
 		
@@ -174,7 +297,11 @@ namespace TORBENIX.Projects
     	/// </summary>
     	public static VideoTrack AddVideoTrack(string filename)
     	{
-    		return null;
+    		UndoController.Snapshot();
+    		VideoTrack track = CreateVideoTrack(filename);
+    		current.VideoTracks.Add(track);
+    		RaiseProjectChanged(current);
+    		return track;
     	}
 		#endregion
 
@@ -185,6 +312,11 @@ namespace TORBENIX.Projects
         /// <param name="track"></param>
         public static void DeleteVideoTrack(VideoTrack track)
         {
+            UndoController.Snapshot();
+            current.VideoTracks.Remove(track);
+            if (current.Recording == track)
+                current.Recording = null;
+            RaiseProjectChanged(current);
         }
         #endregion
 
@@ -195,6 +327,12 @@ namespace TORBENIX.Projects
 		/// </summary>
 		public static void ReorderTracks(VideoTrack track1, VideoTrack track2)
 		{
+			int index1 = current.VideoTracks.IndexOf(track1);
+			int index2 = current.VideoTracks.IndexOf(track2);
+			UndoController.Snapshot();
+			current.VideoTracks[index1] = track2;
+			current.VideoTracks[index2] = track1;
+			RaiseProjectChanged(current);
 		}
 		#endregion
     	
@@ -204,6 +342,9 @@ namespace TORBENIX.Projects
     	/// </summary>
     	public static void SortRecordings(VideoTrackList tracks)
     	{
+    		UndoController.Snapshot();
+    		tracks.Sort();
+    		RaiseProjectChanged(current);
     	}
     	#endregion
     	
@@ -213,6 +354,28 @@ namespace TORBENIX.Projects
     	/// </summary>
     	public static void FilterRecordings(VideoTrackList tracks)
     	{
+    		using (Form form = new Form())
+    		{
+    			CheckedListBox list = new CheckedListBox();
+    			list.Dock = DockStyle.Fill;
+    			list.CheckOnClick = true;
+    			foreach (VideoTrack track in tracks)
+    				list.Items.Add(track, true);
+    			Button ok = new Button();
+    			ok.Text = "OK";
+    			ok.Dock = DockStyle.Bottom;
+    			ok.DialogResult = DialogResult.OK;
+    			form.Text = "Recordings";
+    			form.Controls.Add(list);
+    			form.Controls.Add(ok);
+    			form.AcceptButton = ok;
+    			if (form.ShowDialog() != DialogResult.OK)
+    				return;
+    			// the recordings the user unchecked are taken out
+    			for (int i = list.Items.Count - 1; i >= 0; i--)
+    				if (!list.GetItemChecked(i))
+    					tracks.RemoveAt(i);
+    		}
     	}
 		#endregion
 		
@@ -225,10 +388,12 @@ namespace TORBENIX.Projects
 		    [MethodImpl(MethodImplOptions.Synchronized)]
 		    add
 		    {
+		    	evProjectLoaded += value;
 		    }
 		    [MethodImpl(MethodImplOptions.Synchronized)]
 		    remove
 		    {
+		    	evProjectLoaded -= value;
 		    }
 		} // end of event ProjectLoaded
 		/// <summary>
@@ -236,6 +401,8 @@ namespace TORBENIX.Projects
 		/// </summary>
 		public static void RaiseProjectLoaded(Project project)
 		{
+			if (evProjectLoaded != null)
+				evProjectLoaded(null, new GenericEventArgs<Project>(project));
 		}
 		#endregion
 
@@ -248,10 +415,12 @@ namespace TORBENIX.Projects
             [MethodImpl(MethodImplOptions.Synchronized)]
             add
             {
+                evProjectChanged += value;
             }
             [MethodImpl(MethodImplOptions.Synchronized)]
             remove
             {
+                evProjectChanged -= value;
             }
         } // end of event ProjectChanged
         /// <summary>
@@ -259,6 +428,8 @@ namespace TORBENIX.Projects
         /// </summary>
         public static void RaiseProjectChanged(Project project)
         {
+            if (evProjectChanged != null)
+                evProjectChanged(null, new GenericEventArgs<Project>(project));
         }
         #endregion
     
@@ -268,14 +439,18 @@ namespace TORBENIX.Projects
         [MethodImpl(MethodImplOptions.Synchronized)]
         add
         {
+            evProjectClosed += value;
         }
         [MethodImpl(MethodImplOptions.Synchronized)]
         remove
         {
+            evProjectClosed -= value;
         }
     }
     public static void RaiseProjectClosed(Project project)
     {
+        if (evProjectClosed != null)
+            evProjectClosed(null, new GenericEventArgs<Project>(project));
     }
 			
 	#region public static event EventHandler<GenericEventArgs<VideoTrackList>> AskMergeTracks;
@@ -287,10 +462,12 @@ namespace TORBENIX.Projects
 	    [MethodImpl(MethodImplOptions.Synchronized)]
 	    add
 	    {
+	    	evAskMergeTracks += value;
 	    }
 	    [MethodImpl(MethodImplOptions.Synchronized)]
 	    remove
 	    {
+	    	evAskMergeTracks -= value;
 	    }
 	} // end of event AskMergeTracks
 	/// <summary>
@@ -298,7 +475,10 @@ namespace TORBENIX.Projects
 	/// </summary>
 	public static bool RaiseAskMergeTracks(VideoTrackList tracks)
 	{
-		return false;
+		if (evAskMergeTracks == null)
+			return false;
+		evAskMergeTracks(null, new GenericEventArgs<VideoTrackList>(tracks));
+		return true;
 	}
 	#endregion
 
@@ -310,7 +490,9 @@ namespace TORBENIX.Projects
         {
             get
             {
-                return null;
+                if (current == null)
+                    return null;
+                return "SupportRequest_" + current.ValidName;
             }
         }
         #endregion

@@ -28,11 +28,13 @@ namespace TORBENIX.Projects
 			#region public UndoState(string token, Project project)
 			public UndoState(string token, Project project)
 			{
+				this.token = token;
+				this.project = project;
 			}
 			#endregion
 			
-			string token;
-			Project project;
+			internal string token;
+			internal Project project;
 		}
 		#endregion
 		
@@ -47,6 +49,7 @@ namespace TORBENIX.Projects
 		/// </summary>
 		public static void Snapshot()
 		{
+			Snapshot(null);
 		}
 		#endregion
 		
@@ -57,6 +60,20 @@ namespace TORBENIX.Projects
 		/// <param name="token"></param>
 		public static void Snapshot(string token)
 		{
+			Project project = ProjectManager.Current;
+			if (project == null)
+				return;
+			if (!dirty)
+				UndoHistory.Clear();
+			else if (token != null && token == SaveToken && UndoHistory.Count > 0)
+				return; // the same change goes on: the first state is kept
+			UndoHistory.Add(new UndoState(token, (Project)project.Clone()));
+			if (UndoHistory.Count > MAX_UNDO)
+				UndoHistory.RemoveAt(0);
+			RedoHistory.Clear();
+			SaveToken = token;
+			dirty = true;
+			RaiseUpdate(project);
 		}
 		#endregion
 
@@ -66,6 +83,10 @@ namespace TORBENIX.Projects
 		/// </summary>
 		public static void Clear()
 		{
+			UndoHistory.Clear();
+			RedoHistory.Clear();
+			SaveToken = null;
+			RaiseUpdate(ProjectManager.Current);
 		}
 		#endregion
     	
@@ -76,6 +97,9 @@ namespace TORBENIX.Projects
     	/// </summary>
     	public static void Saved()
     	{
+    		dirty = false;
+    		SaveToken = null;
+    		RaiseUpdate(ProjectManager.Current);
     	}
     	#endregion
 		
@@ -85,6 +109,15 @@ namespace TORBENIX.Projects
 		/// </summary>
 		public static void Undo()
 		{
+			if (!CanUndo)
+				return;
+			UndoState state = UndoHistory[UndoHistory.Count - 1];
+			UndoHistory.RemoveAt(UndoHistory.Count - 1);
+			RedoHistory.Add(new UndoState(state.token, (Project)ProjectManager.Current.Clone()));
+			ProjectManager.Current = state.project;
+			SaveToken = null;
+			dirty = true;
+			RaiseUpdate(state.project);
 		}
 		#endregion
 		
@@ -94,6 +127,15 @@ namespace TORBENIX.Projects
 		/// </summary>
 		public static void Redo()
 		{
+			if (!CanRedo)
+				return;
+			UndoState state = RedoHistory[RedoHistory.Count - 1];
+			RedoHistory.RemoveAt(RedoHistory.Count - 1);
+			UndoHistory.Add(new UndoState(state.token, (Project)ProjectManager.Current.Clone()));
+			ProjectManager.Current = state.project;
+			SaveToken = null;
+			dirty = true;
+			RaiseUpdate(state.project);
     	}
 		#endregion
 		
@@ -105,7 +147,7 @@ namespace TORBENIX.Projects
 		{
 			get
 			{
-				return false;
+				return UndoHistory.Count > 0;
 			}
 		}
 		#endregion
@@ -118,7 +160,7 @@ namespace TORBENIX.Projects
 		{
 			get
 			{
-				return false;
+				return RedoHistory.Count > 0;
 			}
 		}
 		#endregion
@@ -132,10 +174,11 @@ namespace TORBENIX.Projects
 		{
 			get
 			{
-				return false;
+				return dirty;
 			}
 			set
 			{
+				dirty = value;
 			}
 		}
 		#endregion
@@ -145,10 +188,13 @@ namespace TORBENIX.Projects
 		{
 			get
 			{
-				return null;
+				if (undoHistory == null)
+					undoHistory = new List<UndoState>();
+				return undoHistory;
 			}
 			set
 			{
+				undoHistory = value;
 			}
 		}
 		#endregion
@@ -158,10 +204,13 @@ namespace TORBENIX.Projects
 		{
 			get
 			{
-				return null;
+				if (redoHistory == null)
+					redoHistory = new List<UndoState>();
+				return redoHistory;
 			}
 			set
 			{
+				redoHistory = value;
 			}
 		}
 		#endregion
@@ -175,10 +224,12 @@ namespace TORBENIX.Projects
             [MethodImpl(MethodImplOptions.Synchronized)]
             add
             {
+                update += value;
             }
             [MethodImpl(MethodImplOptions.Synchronized)]
             remove
             {
+                update -= value;
             }
         }
         /// <summary>
@@ -186,6 +237,8 @@ namespace TORBENIX.Projects
         /// </summary>
         public static void RaiseUpdate(Project project)
         {
+            if (update != null)
+                update(null, new GenericEventArgs<Project>(project));
         }
         #endregion
 
