@@ -6,8 +6,6 @@ using System.Web.Services.Protocols;
 
 using TORBENIX.Services.SupportV04;
 using TORBENIX.Basics;
-using TORBENIX.GuiBasic;
-using TORBENIX.Gui;
 
 
 namespace TORBENIX.Services {

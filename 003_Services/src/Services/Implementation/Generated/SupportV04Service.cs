@@ -22,9 +22,8 @@ namespace TORBENIX.Services.SupportV04 {
         }
         
         /// <remarks/>
-        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public ResponseInfo Result {
-            get {
+            [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get {
                 this.RaiseExceptionIfNecessary();
                 return ((ResponseInfo)(this.results[0]));
             }
@@ -46,9 +45,8 @@ namespace TORBENIX.Services.SupportV04 {
         }
         
         /// <remarks/>
-        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public ResponseInfo Result {
-            get {
+            [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get {
                 this.RaiseExceptionIfNecessary();
                 return ((ResponseInfo)(this.results[0]));
             }
@@ -70,9 +68,8 @@ namespace TORBENIX.Services.SupportV04 {
         }
         
         /// <remarks/>
-        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public ResponseInfo Result {
-            get {
+            [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get {
                 this.RaiseExceptionIfNecessary();
                 return ((ResponseInfo)(this.results[0]));
             }
@@ -94,9 +91,8 @@ namespace TORBENIX.Services.SupportV04 {
         }
         
         /// <remarks/>
-        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public QueryResponse Result {
-            get {
+            [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get {
                 this.RaiseExceptionIfNecessary();
                 return ((QueryResponse)(this.results[0]));
             }
@@ -118,9 +114,8 @@ namespace TORBENIX.Services.SupportV04 {
         }
         
         /// <remarks/>
-        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public QueryResponse Result {
-            get {
+            [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get {
                 this.RaiseExceptionIfNecessary();
                 return ((QueryResponse)(this.results[0]));
             }
@@ -142,9 +137,8 @@ namespace TORBENIX.Services.SupportV04 {
         }
         
         /// <remarks/>
-        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public StringResponse Result {
-            get {
+            [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get {
                 this.RaiseExceptionIfNecessary();
                 return ((StringResponse)(this.results[0]));
             }
@@ -166,9 +160,8 @@ namespace TORBENIX.Services.SupportV04 {
         }
         
         /// <remarks/>
-        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public QueryResponse Result {
-            get {
+            [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get {
                 this.RaiseExceptionIfNecessary();
                 return ((QueryResponse)(this.results[0]));
             }
@@ -190,9 +183,8 @@ namespace TORBENIX.Services.SupportV04 {
         }
         
         /// <remarks/>
-        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public StringResponse Result {
-            get {
+            [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get {
                 this.RaiseExceptionIfNecessary();
                 return ((StringResponse)(this.results[0]));
             }
@@ -214,9 +206,8 @@ namespace TORBENIX.Services.SupportV04 {
         }
         
         /// <remarks/>
-        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public QueryResponse Result {
-            get {
+            [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get {
                 this.RaiseExceptionIfNecessary();
                 return ((QueryResponse)(this.results[0]));
             }
@@ -238,9 +229,8 @@ namespace TORBENIX.Services.SupportV04 {
         }
         
         /// <remarks/>
-        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public StringResponse Result {
-            get {
+            [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get {
                 this.RaiseExceptionIfNecessary();
                 return ((StringResponse)(this.results[0]));
             }
@@ -262,9 +252,8 @@ namespace TORBENIX.Services.SupportV04 {
         }
         
         /// <remarks/>
-        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public StringResponse Result {
-            get {
+            [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get {
                 this.RaiseExceptionIfNecessary();
                 return ((StringResponse)(this.results[0]));
             }
