@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using TORBENIX.HDReplaceD2V.Indexing;
 
 namespace TORBENIX.Projects
 {
@@ -92,6 +91,8 @@ namespace TORBENIX.Projects
                 chap = new Chapter();
                 chap.Start = item.Start;
                 chap.End = item.End;
+                chap.StartTime = item.StartTime;
+                chap.EndTime = item.EndTime;
                 chap.Normalize();
 
                 if (chap.Duration.ConvertToMilliseconds() > 5000)

@@ -1,8 +1,6 @@
 using System;
 using TORBENIX.Basics;
-using TORBENIX.HDReplaceD2V.Indexing;
 using System.Xml.Serialization;
-using TORBENIX.Interfaces;
 
 namespace TORBENIX.Projects
 {
@@ -117,8 +115,8 @@ namespace TORBENIX.Projects
             long start = 0;
             long end = 0;
             
-            audio.Format = this.FormatList[0].Format;
-            audio.Gapless = this.FormatList[0].Gapless;
+            audio.Mode = this.FormatList[0].Mode;
+            audio.Ac3LfMode = this.FormatList[0].Ac3LfMode;
             audio.StartTime = audio.EndTime = new Timestamp(0);
             
             if (videoTrack != null)
@@ -136,10 +134,10 @@ namespace TORBENIX.Projects
 
             foreach (AudioFormatArea item in this.FormatList)
             {
-                if (audio.Format <= item.Format && audio.Gapless <= item.Gapless)
+                if (audio.Mode <= item.Mode && audio.Ac3LfMode <= item.Ac3LfMode)
                 {
-                    audio.Format = item.Format;
-                    audio.Gapless = item.Gapless;
+                    audio.Mode = item.Mode;
+                    audio.Ac3LfMode = item.Ac3LfMode;
                 }
             }
 

@@ -1,10 +1,5 @@
 using System.Xml.Serialization;
-using TORBENIX.Util;
 using TORBENIX.Basics;
-using TORBENIX.Cutting;
-using TORBENIX.AccessToIndividualFrames;
-using TORBENIX.PacketForwarding;
-using TORBENIX.PidProcessing;
 
 namespace TORBENIX.Projects
 {
@@ -15,9 +10,9 @@ namespace TORBENIX.Projects
         {
             foreach (AudioFormatArea area in this)
             {
-                if (timestamp < area.StartPosition)
+                if (timestamp < area.StartTime)
                     continue;
-                if (timestamp >= area.EndPosition)
+                if (timestamp >= area.EndTime)
                     continue;
 
                 return area;

@@ -533,7 +533,7 @@ namespace TORBENIX.Projects
                 fileSizeSum += fi.Length;
             }
 
-            foreach (CutInterval cut in CutList)
+            foreach (CutArea cut in CutList)
                 fileSizeSum -= cut.fileSizeBytes;
 
             fileSizeSum -= CutList.TotalCuttedBytes;

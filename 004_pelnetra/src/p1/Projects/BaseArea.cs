@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using TORBENIX.Basics;
-using TORBENIX.Interfaces;
-using TORBENIX.HDReplaceD2V.Indexing;
 
 namespace TORBENIX.Projects
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using TORBENIX.Basics;
-using TORBENIX.HDReplaceD2V.Indexing;
 using TORBENIX.Projects;
 
 namespace TORBENIX.Projects
@@ -42,6 +41,8 @@ namespace TORBENIX.Projects
                 area = new CutArea();
                 area.Start = item.Start;
                 area.End = item.End;
+                area.StartTime = item.StartTime;
+                area.EndTime = item.EndTime;
                 area.Normalize();
                 result.Add(area);
             }
@@ -59,6 +60,35 @@ namespace TORBENIX.Projects
                 }
                 return diff;
             }
+        }
+
+        /// <summary>
+        /// Bytes of the source that all cuts remove together (valid after CalcReal).
+        /// </summary>
+        public long TotalCuttedBytes
+        {
+            get
+            {
+                long bytes = 0;
+                foreach (CutArea item in this)
+                {
+                    bytes += item.fileSizeBytes;
+                }
+                return bytes;
+            }
+        }
+
+        /// <summary>
+        /// Calculates the real cuts: normalized, in order, with the bytes each one removes.
+        /// </summary>
+        public void CalcReal()
+        {
+            foreach (CutArea item in this)
+            {
+                item.Normalize();
+                item.fileSizeBytes = item.Length;
+            }
+            base.Sort();
         }
     }
 }

@@ -19,7 +19,7 @@ namespace TORBENIX.Projects
 		Ac3AudioTrack.Ac3Mode ac3ChannelMode;
 		Ac3AudioTrack.LfMode ac3LfMode;
 		
-		static readonly string[] ac3ChannelModesText;
+		static readonly string[] ac3ChannelModesText = { "1+1", "1/0", "2/0", "3/0", "2/1", "3/1", "2/2", "3/2" };
     	
     	
 		#region public AudioFormatArea()
@@ -31,12 +31,23 @@ namespace TORBENIX.Projects
 		#region public AudioFormatArea(int mode, int bitrate, int samplingrate)
 		public AudioFormatArea(int mode, int bitrate, int samplingrate)
 		{
+			this.audioType = TrackType.MpegAudio;
+			this.mode = mode;
+			this.bitrate = bitrate;
+			this.samplingrate = samplingrate;
 		}
 		#endregion
 		
 		#region public AudioFormatArea(Ac3AudioTrack.Ac3Mode channelMode, Ac3AudioTrack.LfMode lfMode, int bitrate, int samplingrate, bool eac3)
 		public AudioFormatArea(Ac3AudioTrack.Ac3Mode channelMode, Ac3AudioTrack.LfMode lfMode, int bitrate, int samplingrate, bool eac3)
 		{
+			this.audioType = TrackType.Ac3Audio;
+			this.mode = (int)channelMode;
+			this.ac3ChannelMode = channelMode;
+			this.ac3LfMode = lfMode;
+			this.bitrate = bitrate;
+			this.samplingrate = samplingrate;
+			this.eac3 = eac3;
 		}
 		#endregion
 		
@@ -46,10 +57,11 @@ namespace TORBENIX.Projects
 		{
 			get
 			{
-				return TrackType.Unknown;
+				return this.audioType;
 			}
 			set
 			{
+				this.audioType = value;
 			}
 		}
 		#endregion
@@ -60,10 +72,11 @@ namespace TORBENIX.Projects
 		{
 			get
 			{
-				return 0;
+				return this.mode;
 			}
 			set
 			{
+				this.mode = value;
 			}
 		}
 		#endregion
@@ -74,10 +87,11 @@ namespace TORBENIX.Projects
 		{
 			get
 			{
-				return 0;
+				return this.bitrate;
 			}
 			set
 			{
+				this.bitrate = value;
 			}
 		}
 		#endregion
@@ -88,10 +102,11 @@ namespace TORBENIX.Projects
 		{
 			get
 			{
-				return 0;
+				return this.samplingrate;
 			}
 			set
 			{
+				this.samplingrate = value;
 			}
 		}
 		#endregion
@@ -102,10 +117,11 @@ namespace TORBENIX.Projects
 		{
 			get
 			{
-				return Ac3AudioTrack.Ac3Mode.DD11;
+				return this.ac3ChannelMode;
 			}
 			set
 			{
+				this.ac3ChannelMode = value;
 			}
 		}
 		#endregion
@@ -116,10 +132,11 @@ namespace TORBENIX.Projects
 		{
 			get
 			{
-				return Ac3AudioTrack.LfMode.Off;
+				return this.ac3LfMode;
 			}
 			set
 			{
+				this.ac3LfMode = value;
 			}
 		}
 		#endregion
@@ -130,14 +147,24 @@ namespace TORBENIX.Projects
 		/// </summary>
 		public override object Clone()
 		{
-			return null;
+			AudioFormatArea area = new AudioFormatArea(this.ac3ChannelMode, this.ac3LfMode, this.bitrate, this.samplingrate, this.eac3);
+			area.audioType = this.audioType;
+			area.mode = this.mode;
+			area.Start = this.Start;
+			area.End = this.End;
+			area.StartTime = this.StartTime;
+			area.EndTime = this.EndTime;
+			return area;
 		}
 		#endregion
 		
 		#region public override string ToString()
 		public override string ToString()
 		{
-			return null;
+			if (this.audioType == TrackType.Ac3Audio)
+				return (this.eac3 ? "E-AC3 " : "AC3 ") + ac3ChannelModesText[(int)this.ac3ChannelMode]
+					+ (this.ac3LfMode == Ac3AudioTrack.LfMode.On ? ".1 " : " ") + this.bitrate + " / " + this.samplingrate;
+			return "MPEG " + this.mode + " " + this.bitrate + " / " + this.samplingrate;
 		}
 		#endregion
 	}

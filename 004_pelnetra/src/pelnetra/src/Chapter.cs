@@ -27,6 +27,8 @@ namespace TORBENIX.Projects
 		#region public Chapter(long position, Timestamp time)
 		public Chapter(long position, Timestamp time)
 		{
+			this.Start = this.End = position;
+			this.StartTime = this.EndTime = time;
 		}
 		#endregion
     	
@@ -43,6 +45,7 @@ namespace TORBENIX.Projects
     		}
     		set
     		{
+    			this.name = value;
     		}
     	}
 		#endregion
@@ -60,6 +63,7 @@ namespace TORBENIX.Projects
     		}
     		set
     		{
+    			this.imageFilename = value;
     		}
     	}
     	#endregion
@@ -70,7 +74,7 @@ namespace TORBENIX.Projects
     	/// </summary>
     	public override string ToString()
     	{
-    		return null;
+    		return this.name + " (" + this.StartTime + ")";
     	}
     	#endregion
 
@@ -80,7 +84,7 @@ namespace TORBENIX.Projects
     	/// </summary>
     	public override string ToString(string format)
     	{
-    		return null;
+    		return this.name + ": " + base.ToString(format);
     	}
     	#endregion
     	
@@ -90,7 +94,12 @@ namespace TORBENIX.Projects
     	/// </summary>
     	public override object Clone()
     	{
-    		return null;
+    		Chapter chapter = new Chapter(this.Start, this.StartTime);
+    		chapter.End = this.End;
+    		chapter.EndTime = this.EndTime;
+    		chapter.name = this.name;
+    		chapter.imageFilename = this.imageFilename;
+    		return chapter;
     	}
     	#endregion
     	
@@ -100,7 +109,8 @@ namespace TORBENIX.Projects
     	/// </summary>
     	public int CompareTo(object obj)
     	{
-    		return 0;
+    		Chapter chapter = (Chapter)obj;
+    		return this.StartTime.CompareTo(chapter.StartTime);
     	}
     	#endregion
     }

@@ -34,6 +34,7 @@ namespace TORBENIX.Projects
 			}
 			set
 			{
+				this.ar = value;
 			}
 		}
 		#endregion
@@ -48,6 +49,7 @@ namespace TORBENIX.Projects
 			}
 			set
 			{
+				this.fps = value;
 			}
 		}
 		#endregion
@@ -77,6 +79,7 @@ namespace TORBENIX.Projects
 			}
 			set
 			{
+				this.pid = value;
 			}
 		}
 		#endregion
@@ -84,14 +87,28 @@ namespace TORBENIX.Projects
 		#region public override object Clone()
 		public override object Clone()
 		{
-			return null;
+			VideoFormatArea area = new VideoFormatArea(this.ar, this.fps, this.res);
+			area.Start = this.Start;
+			area.End = this.End;
+			area.StartTime = this.StartTime;
+			area.EndTime = this.EndTime;
+			area.fileSizeBytes = this.fileSizeBytes;
+			area.PID = this.PID;
+			return area;
 		}
 		#endregion
     	
     	#region public override string ToString()
     	public override string ToString()
     	{
-    		return null;
+    		return this.ResolutionAndAspectAsString() + " " + this.fps.ToString().Substring(4).Replace('_', '.') + " fps";
+    	}
+    	#endregion
+
+    	#region public string ResolutionAndAspectAsString()
+    	public string ResolutionAndAspectAsString()
+    	{
+    		return this.res.ToString() + " " + this.ar.ToString().Substring(3).Replace('_', ':');
     	}
     	#endregion
     	
@@ -99,6 +116,7 @@ namespace TORBENIX.Projects
     	private AspectRatio ar;
     	private FramesPerSecond fps;
     	private int pid;
+    	private Resolution res;
     	#endregion
     }
     #endregion

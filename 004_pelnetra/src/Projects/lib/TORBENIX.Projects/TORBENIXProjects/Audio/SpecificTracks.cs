@@ -68,21 +68,42 @@ namespace TORBENIX.Projects
 		#region Clone
 		public override object Clone()
 		{
-			return null;
+			MpegAudioTrack track = new MpegAudioTrack();
+
+			track.StreamId = this.StreamId;
+			track.PID = this.PID;
+			track.TrackType = this.TrackType;
+			track.Bitrate = this.Bitrate;
+			track.LanguageCode = this.LanguageCode;
+			track.Mode = this.Mode;
+			track.Samplingrate = this.Samplingrate;
+			track.FormatList = (AudioFormatList)this.FormatList.Clone();
+			track.Active = this.Active;
+			track.Format = this.Format;
+			track.Layer = this.Layer;
+			track.MpegID = this.MpegID;
+
+			return track;
 		}
 		#endregion
 		#region CompareTo
 		public override int CompareTo(object obj)
 		{
-			return 0;
+			if (obj is MpegAudioTrack)
+			{
+				MpegAudioTrack tobj = (MpegAudioTrack)obj;
+				return this.Samplingrate.CompareTo(tobj.Samplingrate);
+			}
+			else
+				return base.CompareTo(obj);
 		}
 		#endregion
 		#region ToString
-		private static readonly string[] formatNames;
+		private static readonly string[] formatNames = { "Mono", "Single Channel", "Joint Stereo", "Dual Channel", "Stereo" };
 
 		public override string ToString()
 		{
-			return null;
+			return "Layer " + this.Layer + " " + formatNames[(int)this.Format];
 		}
 		#endregion
 	}

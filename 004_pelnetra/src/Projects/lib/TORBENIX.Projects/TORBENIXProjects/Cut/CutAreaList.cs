@@ -10,15 +10,26 @@ namespace TORBENIX.Projects
 {
 	public class CutArea : BaseArea
 	{
+		// bytes of the source that this cut removes (see CutList.CalcReal)
+		[XmlElement]
+		public long fileSizeBytes;
+
 		public CutArea()
 		{}
 
 		public CutArea(Timestamp startTime, Timestamp endTime)
-		{}
+		{
+			this.StartTime = startTime;
+			this.EndTime = endTime;
+		}
 
 		public override object Clone()
 		{
-			return null;
+			CutArea area = new CutArea(this.StartTime, this.EndTime);
+			area.Start = this.Start;
+			area.End = this.End;
+			area.fileSizeBytes = this.fileSizeBytes;
+			return area;
 		}
 	}
 
@@ -67,7 +78,13 @@ namespace TORBENIX.Projects
 		#region Clone
 		public override object Clone()
 		{
-            return null;
+			OtherTrack track = new OtherTrack();
+			track.StreamId = this.StreamId;
+			track.PID = this.PID;
+			track.TrackType = this.TrackType;
+			track.Active = this.Active;
+			track.HasPts = this.HasPts;
+			return track;
 		}
 		#endregion
 	}
@@ -75,18 +92,23 @@ namespace TORBENIX.Projects
 	{
 		public bool Contains(long pid)
 		{
-            return false;
+			return this.Get(pid) != null;
 		}
 
 		public OtherTrack Get(long pid)
 		{
-			return null;
+			return this.Find(delegate(OtherTrack track) { return track.PID == pid; });
 		}
 		#region ICloneable Members
 
 		public object Clone()
 		{
-			return null;
+			OtherTrackList clone = new OtherTrackList();
+			foreach (OtherTrack item in this)
+			{
+				clone.Add((OtherTrack)item.Clone());
+			}
+			return clone;
 		}
 
 		#endregion
