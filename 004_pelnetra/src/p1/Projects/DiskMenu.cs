@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using System.ComponentModel;
 using System.IO;
 using System.Xml;
@@ -9,8 +10,6 @@ using System.Drawing.Design;
 using System.Drawing.Imaging;
 using System.Windows.Forms.Design;
 using TORBENIX.Basics;
-using TORBENIX.Interfaces;
-using TORBENIX.HDReplaceD2V.Indexing;
 
 namespace TORBENIX.Projects.DiskMenus
 {
@@ -44,8 +43,99 @@ namespace TORBENIX.Projects.DiskMenus
         public void Dispose()
         {
             if (this.menu != null)
-                this.menu.ElementList.Remove(this);
+                this.menu.Elements.Remove(this);
         }
+
+        #region Defaults and value helpers
+        public static Font DefaultFont
+        {
+            get { return new Font("Arial", 24F, FontStyle.Regular, GraphicsUnit.Pixel); }
+        }
+
+        public static Color DefaultTextColor
+        {
+            get { return Color.White; }
+        }
+
+        public static Color DefaultMenuColor
+        {
+            get { return Color.Transparent; }
+        }
+
+        public static Color DefaultGlowColor
+        {
+            get { return Color.Black; }
+        }
+
+        /// <summary>
+        /// Copies every value of other (an element of the same type) into this element; the link is copied, not shared.
+        /// </summary>
+        protected void CopyValueFrom(Element other)
+        {
+            for (Type type = other.GetType(); type != typeof(object); type = type.BaseType)
+            {
+                foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    object value = field.GetValue(other);
+                    if (value is Link)
+                        value = ((Link)value).Clone();
+                    field.SetValue(this, value);
+                }
+            }
+        }
+
+        protected internal static Color ReadColor(string value, Color defaultValue)
+        {
+            int argb;
+            if (int.TryParse(value, System.Globalization.NumberStyles.Integer, InOut.NFI, out argb))
+                return Color.FromArgb(argb);
+            return defaultValue;
+        }
+
+        protected internal static bool ReadBool(string value, bool defaultValue)
+        {
+            bool result;
+            return bool.TryParse(value, out result) ? result : defaultValue;
+        }
+
+        protected internal static T ReadValue<T>(string value, T defaultValue)
+        {
+            if (string.IsNullOrEmpty(value))
+                return defaultValue;
+            if (typeof(T).IsEnum)
+                return (T)Enum.Parse(typeof(T), value);
+            return (T)Convert.ChangeType(value, typeof(T), InOut.NFI);
+        }
+
+        protected internal static string WriteValue<T>(T value)
+        {
+            if (value is Color)
+                return ((Color)(object)value).ToArgb().ToString(InOut.NFI);
+            return Convert.ToString(value, InOut.NFI);
+        }
+
+        /// <summary>
+        /// Sets field to value when they differ; returns true when it changed.
+        /// </summary>
+        protected bool Read<T>(string name, T value, ref T field)
+        {
+            if (EqualityComparer<T>.Default.Equals(field, value))
+                return false;
+            field = value;
+            return true;
+        }
+
+        /// <summary>
+        /// Reports a change of the named value to the menu (or, without a menu, to the project's undo state).
+        /// </summary>
+        protected void MarkChanged(string name)
+        {
+            if (this.menu != null)
+                this.menu.MarkChanged(name);
+            else
+                UndoController.Dirty = true;
+        }
+        #endregion
 
         #region ICloneable Member
 
@@ -68,6 +158,8 @@ namespace TORBENIX.Projects.DiskMenus
 
         public virtual void ReadXml(XmlReader reader)
         {
+            this.bounds = new Rectangle(ReadValue(reader.GetAttribute("X"), 0), ReadValue(reader.GetAttribute("Y"), 0),
+                ReadValue(reader.GetAttribute("Width"), 0), ReadValue(reader.GetAttribute("Height"), 0));
         }
 
         public virtual void WriteXml(XmlWriter writer)
@@ -87,10 +179,12 @@ namespace TORBENIX.Projects.DiskMenus
 
         public ButtonElement()
         {
+            this.link = new Link();
         }
 
         public ButtonElement(DiskMenu menu) : base(menu)
         {
+            this.link = new Link();
         }
 
         #region ICloneable Member

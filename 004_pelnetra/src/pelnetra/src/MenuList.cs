@@ -11,24 +11,60 @@ namespace TORBENIX.Projects.DiskMenus
 	/// </summary>
 	public class MenuList : List<DiskMenu>, ICloneable
 	{
+		private DiskMenu startupMenu;
+
+		#region public DiskMenu StartupMenu
+		/// <summary>
+		/// The menu the disc starts with; the first menu when none was set.
+		/// </summary>
+		public DiskMenu StartupMenu
+		{
+			get { return (this.startupMenu != null || this.Count == 0) ? this.startupMenu : this[0]; }
+			set { this.startupMenu = value; }
+		}
+		#endregion
+
 		#region public bool Contains(string name)
 		public bool Contains(string name)
 		{
-			return false;
+			return IndexByName(name) != -1;
+		}
+
+		private int IndexByName(string name)
+		{
+			for (int i = 0; i < Count; i++)
+			{
+				if (name == this[i].Name)
+					return i;
+			}
+
+			return -1;
 		}
 		#endregion
 			
 		#region public int IndexByKey(string key)
 		public int IndexByKey(string key)
 		{
-			return 0;
+			for (int i = 0; i < Count; i++)
+			{
+				if (this[i].Key == key)
+					return i;
+			}
+
+			return -1;
 		}
 		#endregion
 			
 		#region public int IndexOf(DiskMenu menu)
-		public int IndexOf(DiskMenu menu)
+		public new int IndexOf(DiskMenu menu)
 		{
-			return 0;
+			for (int i = 0; i < Count; i++)
+			{
+				if (this[i] == menu)
+					return i;
+			}
+
+			return -1;
 		}
 		#endregion
 					
@@ -37,10 +73,16 @@ namespace TORBENIX.Projects.DiskMenus
 			{
 				get
 				{
-					return null;
+					int index = IndexByName(name);
+					return index != -1 ? this[index] : null;
 				}
 				set
 				{
+					int index = IndexByName(name);
+					if (index != -1)
+						this[index] = value;
+					else
+						Add(value);
 				}
 			}
 			#endregion
@@ -51,7 +93,15 @@ namespace TORBENIX.Projects.DiskMenus
 		/// </summary>
 		public object Clone()
 		{
-			return null;
+			MenuList list = new MenuList();
+			foreach (DiskMenu menu in this)
+			{
+				DiskMenu copy = (DiskMenu)menu.Clone();
+				list.Add(copy);
+				if (menu == this.startupMenu)
+					list.startupMenu = copy;
+			}
+			return list;
 		}
 		#endregion
     }

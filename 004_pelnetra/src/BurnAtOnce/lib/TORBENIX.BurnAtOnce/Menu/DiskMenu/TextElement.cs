@@ -187,7 +187,7 @@ namespace TORBENIX.Projects.DiskMenus
 			// Font Element
 			writer.WriteStartElement("Font");
 			writer.WriteAttributeString("Name", this.font.FontFamily.Name);
-			writer.WriteAttributeString("Size", this.font.Size.ToString());
+			writer.WriteAttributeString("Size", (this.font.Size * 100F / 72F).ToString("R", TORBENIX.Basics.InOut.NFI));
 			if (this.font.Style != FontStyle.Regular) writer.WriteAttributeString("Style", this.font.Style.ToString());
 			writer.WriteEndElement();
 
@@ -358,13 +358,18 @@ namespace TORBENIX.Projects.DiskMenus
 		}
 		#endregion
 
+		public object Clone()
+		{
+			return new Link(this);
+		}
+
 		public override string ToString()
 		{
 			string result;
 			result = this.Type.ToString();
-			if (this.Type == LinkType.PlayTitle) result += " " + this.Target;
-			if (this.Type == LinkType.ShowMenu) result += " " + this.Target;
-			if (this.Type == LinkType.PlayTitle)
+			if (this.Type == LinkType.Title) result += " " + this.Target;
+			if (this.Type == LinkType.Menu) result += " " + this.Target;
+			if (this.Type == LinkType.Title)
 				result += ", Kap " + this.Chapter;
 			return result;
 		}
@@ -375,11 +380,11 @@ namespace TORBENIX.Projects.DiskMenus
 	{
 		public override bool GetPropertiesSupported(ITypeDescriptorContext context)
 		{
-			return false;
+			return true;
 		}
 		public override PropertyDescriptorCollection GetProperties(ITypeDescriptorContext context, object value, Attribute[] attributes)
 		{
-			return null;
+			return TypeDescriptor.GetProperties(value, attributes);
 		}
 	}
 	#endregion
@@ -400,34 +405,65 @@ namespace TORBENIX.Projects.DiskMenus
 
 		public override bool GetStandardValuesSupported(ITypeDescriptorContext context)
 		{
-			return false;
+			return true;
 		}
 		public override bool GetStandardValuesExclusive(ITypeDescriptorContext context)
 		{
-			return false;
+			return true;
 		}
 		public override StandardValuesCollection GetStandardValues(ITypeDescriptorContext context)
 		{
-			return null;
+			List<int> values = new List<int>();
+			for (int i = 0; i < this.GetNames(context).Count; i++)
+				values.Add(i);
+			return new StandardValuesCollection(values);
 		}
 		public override bool CanConvertFrom(ITypeDescriptorContext context, Type sourceType)
 		{
-			return false;
+			return sourceType == typeof(string) || base.CanConvertFrom(context, sourceType);
 		}
 
 		public override object ConvertFrom(ITypeDescriptorContext context, System.Globalization.CultureInfo culture, object value)
 		{
-			return null;
+			// "3: name" -> 3
+			if (value is string)
+				return Convert.ToInt32(((string)value).Split(':')[0].Trim(), TORBENIX.Basics.InOut.NFI);
+			return base.ConvertFrom(context, culture, value);
 		}
 
 		public override object ConvertTo(ITypeDescriptorContext context, System.Globalization.CultureInfo culture, object value, Type destinationType)
 		{
-			return null;
+			if (destinationType == typeof(string) && value is int)
+			{
+				List<string> names = this.GetNames(context);
+				int index = (int)value;
+				return index >= 0 && index < names.Count ? index + ": " + names[index] : index.ToString(TORBENIX.Basics.InOut.NFI);
+			}
+			return base.ConvertTo(context, culture, value, destinationType);
 		}
 
 		private Link GetParent(ITypeDescriptorContext w)
 		{
-			return null;
+			return LinkChapterConverter.GetLink(w);
+		}
+
+		/// <summary>
+		/// The titles (recordings) or menus of the current project the link can target, by index.
+		/// </summary>
+		private List<string> GetNames(ITypeDescriptorContext context)
+		{
+			Link link = GetParent(context);
+			if (link != null)
+				this.TargetType = link.Type;
+			List<string> names = new List<string>();
+			Project project = ProjectManager.Current;
+			if (project != null && this.TargetType == LinkType.Title && project.VideoTracks != null)
+				foreach (VideoTrack track in project.VideoTracks)
+					names.Add(string.IsNullOrEmpty(track.Title) ? track.Name : track.Title);
+			if (project != null && this.TargetType == LinkType.Menu && project.DiskMenus != null)
+				foreach (DiskMenu menu in project.DiskMenus)
+					names.Add(menu.Name);
+			return names;
 		}
 
 		public LinkType TargetType
@@ -456,33 +492,75 @@ namespace TORBENIX.Projects.DiskMenus
 
 		public override bool GetStandardValuesSupported(ITypeDescriptorContext context)
 		{
-			return false;
+			return true;
 		}
 		public override bool GetStandardValuesExclusive(ITypeDescriptorContext context)
 		{
-			return false;
+			return true;
 		}
 		public override StandardValuesCollection GetStandardValues(ITypeDescriptorContext context)
 		{
-			return null;
+			List<int> values = new List<int>();
+			for (int i = 0; i < this.GetNames(context).Count; i++)
+				values.Add(i);
+			return new StandardValuesCollection(values);
 		}
 		public override bool CanConvertFrom(ITypeDescriptorContext context, Type sourceType)
 		{
-			return false;
+			return sourceType == typeof(string) || base.CanConvertFrom(context, sourceType);
 		}
 
 		public override object ConvertFrom(ITypeDescriptorContext context, System.Globalization.CultureInfo culture, object value)
 		{
-			return null;
+			// "3: name" -> 3
+			if (value is string)
+				return Convert.ToInt32(((string)value).Split(':')[0].Trim(), TORBENIX.Basics.InOut.NFI);
+			return base.ConvertFrom(context, culture, value);
 		}
 
 		public override object ConvertTo(ITypeDescriptorContext context, System.Globalization.CultureInfo culture, object value, Type destinationType)
 		{
-			return null;
+			if (destinationType == typeof(string) && value is int)
+			{
+				List<string> names = this.GetNames(context);
+				int index = (int)value;
+				return index >= 0 && index < names.Count ? index + ": " + names[index] : index.ToString(TORBENIX.Basics.InOut.NFI);
+			}
+			return base.ConvertTo(context, culture, value, destinationType);
 		}
 		private Link GetParent(ITypeDescriptorContext w)
 		{
-			return null;
+			return GetLink(w);
+		}
+
+		/// <summary>
+		/// The link of the object the property grid shows (a Link or a button element).
+		/// </summary>
+		internal static Link GetLink(ITypeDescriptorContext w)
+		{
+			object instance = w == null ? null : w.Instance;
+			if (instance is object[] && ((object[])instance).Length > 0)
+				instance = ((object[])instance)[0];
+			if (instance is ButtonElement)
+				return ((ButtonElement)instance).Link;
+			return instance as Link;
+		}
+
+		/// <summary>
+		/// The chapters (their start, h:mm:ss) of the title the link targets; none unless it targets a title.
+		/// </summary>
+		private List<string> GetNames(ITypeDescriptorContext context)
+		{
+			Link link = GetParent(context);
+			if (link != null)
+				this.TargetType = link.Type;
+			List<string> names = new List<string>();
+			Project project = ProjectManager.Current;
+			if (link != null && this.TargetType == LinkType.Title && project != null && project.VideoTracks != null
+				&& link.Target >= 0 && link.Target < project.VideoTracks.Count)
+				foreach (double start in CreateChapterListForTitle(project.VideoTracks[link.Target], 99))
+					names.Add(TimeSpan.FromSeconds(Math.Round(start)).ToString());
+			return names;
 		}
 
 		public LinkType TargetType
@@ -496,7 +574,20 @@ namespace TORBENIX.Projects.DiskMenus
 
         public static List<double> CreateChapterListForTitle(VideoTrack track, int maxChapters)
 		{
-			return null;
+			List<double> result = new List<double>();
+			if (track.ChapterList != null)
+				foreach (Chapter chapter in track.ChapterList)
+					if (result.Count < maxChapters && chapter.StartTime != null)
+						result.Add(chapter.StartTime.ToMilliseconds() / 1000.0);
+			if (result.Count == 0)
+			{
+				// no chapters set: one at the start, then one every n minutes of the automatic chapter mode
+				double step = track.AutoChapterMode == VideoTrack.AutoChapterType.None ? 0
+					: 60.0 * Convert.ToInt32(track.AutoChapterMode.ToString().Substring(3), TORBENIX.Basics.InOut.NFI);
+				for (double start = 0; result.Count < maxChapters && (result.Count == 0 || (step > 0 && start < track.Duration / 1000.0)); start += step)
+					result.Add(start);
+			}
+			return result;
 		}
 	}
 	#endregion
