@@ -290,7 +290,7 @@ namespace TORBENIX.Authoring
             Project project = ProjectManager.Current;
             if (project == null || project.DiskMenus == null || project.VideoTracks == null)
                 return result;
-            int title = project.VideoTracks.IndexOf(this._videoTrack) + 1;
+            int title = project.VideoTracks.IndexOf(this._videoTrack);
             foreach (DiskMenu menu in project.DiskMenus)
                 if (menu.Elements != null)
                     foreach (Element element in menu.Elements)
