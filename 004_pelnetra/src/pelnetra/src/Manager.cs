@@ -51,13 +51,12 @@ namespace TORBENIX.Projects
 		public static void Close()
 		{
 			Project project = current;
-			if (project == null)
-				return;
 			current = null;
 			Context.SelectedRecordings = null;
 			UndoController.Clear();
 			UndoController.Dirty = false;
-			RaiseProjectClosed(project);
+			if (project != null)
+				RaiseProjectClosed(project);
 		}
 		#endregion
     	
@@ -125,7 +124,10 @@ namespace TORBENIX.Projects
 		/// </summary>
 		public static void Save(string name, bool changeName)
 		{
+			// the menus save into the folder of the current project: a copy saved under another name is current meanwhile
+			Project previous = current;
 			Project project = changeName ? current : (Project)current.Clone();
+			current = project;
 			project.Name = name;
 			string folder = ProjectFolder(name);
 			Directory.CreateDirectory(folder);
@@ -142,6 +144,7 @@ namespace TORBENIX.Projects
 			XmlSerializer ser = new XmlSerializer(typeof(Project));
 			using (StreamWriter writer = new StreamWriter(folder + ".xml", false, Encoding.UTF8))
 				ser.Serialize(writer, project);
+			current = previous;
 
 			if (changeName)
 			{
@@ -274,6 +277,7 @@ namespace TORBENIX.Projects
 			track.FileSegments = new StringCollection();
 			track.FileSegments.Add(filename);
 			track.PacketSize = filename.EndsWith(".m2ts", StringComparison.OrdinalIgnoreCase) ? PacketSize.M2TS : PacketSize.TS;
+			track.FPS = FramesPerSecond.FPS_NA;
 			track.CutList = new CutList();
 			track.ErrorList = new ErrorList();
 			track.FormatList = new VideoFormatList();
