@@ -2,6 +2,7 @@
 // prepared recordings out as a disc folder (VIDEO_TS for DVD, BDMV for Blu-ray/AVCHD) by copying their
 // files in. No transcoding, no menus.
 using System;
+using System.Collections.Generic;
 using System.IO;
 
 namespace TORBENIX.Authoring
@@ -44,27 +45,30 @@ namespace TORBENIX.Authoring
 			this.abort = false;
 		}
 
-		/// <summary>Adds a recording as the next title; returns the file it became on the disc.</summary>
-		public string AddTitle(string fileName)
+		/// <summary>Adds a recording (its files in order) as the next title.</summary>
+		public void AddTitle(IList<string> files)
 		{
 			this.titles++;
-			string target = this.blueRay
-				? Path.Combine(Path.Combine(this.DiscFolder, "STREAM"), string.Format("{0:00000}.m2ts", this.titles))
-				: Path.Combine(this.DiscFolder, string.Format("VTS_{0:00}_1.VOB", this.titles));
 			byte[] buffer = new byte[1 << 20];
-			using (FileStream src = File.OpenRead(fileName))
-			using (FileStream dst = File.Create(target))
+			for (int i = 0; i < files.Count; i++)
 			{
-				int read;
-				while ((read = src.Read(buffer, 0, buffer.Length)) > 0)
+				// DVD: one VOB per file of the title; Blu-ray: the files joined into one stream
+				string target = this.blueRay
+					? Path.Combine(Path.Combine(this.DiscFolder, "STREAM"), string.Format("{0:00000}.m2ts", this.titles))
+					: Path.Combine(this.DiscFolder, string.Format("VTS_{0:00}_{1}.VOB", this.titles, i + 1));
+				using (FileStream src = File.OpenRead(files[i]))
+				using (FileStream dst = new FileStream(target, this.blueRay && i > 0 ? FileMode.Append : FileMode.Create))
 				{
-					if (this.abort)
-						throw new OperationCanceledException("Authoring aborted");
-					dst.Write(buffer, 0, read);
-					this.bytesWritten += read;
+					int read;
+					while ((read = src.Read(buffer, 0, buffer.Length)) > 0)
+					{
+						if (this.abort)
+							throw new OperationCanceledException("Authoring aborted");
+						dst.Write(buffer, 0, read);
+						this.bytesWritten += read;
+					}
 				}
 			}
-			return target;
 		}
 
 		/// <summary>Writes the disc's index of titles (VIDEO_TS.IFO or index.bdmv).</summary>

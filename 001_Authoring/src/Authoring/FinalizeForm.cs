@@ -417,7 +417,6 @@ namespace TORBENIX.Authoring
                 return;
             using (MenuView view = new MenuView(menu))
                 view.ShowDialog(this);
-            ProjectManager.Save();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -503,6 +502,9 @@ namespace TORBENIX.Authoring
             foreach (VideoTrack track in project.VideoTracks)
             {
                 track.UpdateFileSize();
+                foreach (string segment in track.FileSegments)
+                    if (!File.Exists(segment))
+                        track.IsSourceMissing = true;
                 if (track.IsSourceMissing)
                     missing.Add(track);
             }
@@ -637,12 +639,12 @@ namespace TORBENIX.Authoring
                 string log = File.ReadAllText(LogWriter.LogFile);
                 this.labelErrorLog.Text = log.Length > this.logStart ? log.Substring((int)this.logStart).Trim() : "";
             }
-            if (this.succeeded && this.ejectAfterWrite && this._writerIf is WriterInterfacePoint)
-                ((WriterInterfacePoint)this._writerIf).Eject();
+            bool ejected = this.succeeded && this.ejectAfterWrite && this._writerIf is WriterInterfacePoint
+                && ((WriterInterfacePoint)this._writerIf).Eject();
             if (this.succeeded && this.diskProject.CurrentStep == Steps.Image)
                 this.statusText.Text = "Done: image " + this.diskProject.isoName;
             else if (this.succeeded)
-                this.statusText.Text = "Done: written to " + this._writerIf.SelectedDevice;
+                this.statusText.Text = "Done: written to " + this._writerIf.SelectedDevice + (ejected ? ", disc ejected." : "");
             else if (this.diskProject.Aborted)
                 this.statusText.Text = "Aborted.";
             else

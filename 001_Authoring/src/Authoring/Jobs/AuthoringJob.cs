@@ -12,42 +12,39 @@ namespace TORBENIX.Authoring.Jobs
         private long totalSize;
         private List<string> filenames;
         private AuthoringDVD authDVD;
+        private long startBytes;
 
+        /// <summary>
+        /// One recording (its files in order) to be authored as a title of the disc.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public AuthoringJob(List<string> filenames, AuthoringDVD authDVD)
         {
             this.filenames = filenames;
             this.authDVD = authDVD;
+            this.fileName = filenames[0];
             this.folder = authDVD.DiscFolder;
-            this.fileName = filenames.Count > 0 ? filenames[0] : null;
             foreach (string name in filenames)
                 this.totalSize += new FileInfo(name).Length;
-        }
-
-        /// <summary>recording being authored</summary>
-        public string FileName
-        {
-            get { return this.fileName; }
+            this.startBytes = authDVD.BytesWritten;
         }
 
         /// <summary>0..100</summary>
         public int Progress
         {
-            get { return this.totalSize == 0 ? 100 : (int)(this.authDVD.BytesWritten * 100 / this.totalSize); }
+            get { return this.totalSize == 0 ? 100 : (int)((this.authDVD.BytesWritten - this.startBytes) * 100 / this.totalSize); }
         }
 
-        /// <summary>Authors all recordings into the disc folder.</summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        public string Run()
+        public override string ToString()
         {
-            this.authDVD.Begin();
-            foreach (string name in this.filenames)
-            {
-                this.fileName = name;
-                this.authDVD.AddTitle(name);
-            }
-            this.authDVD.End();
-            return this.folder;
+            return Path.GetFileName(this.fileName) + " into " + Path.GetFileName(this.folder) + " (" + this.Progress + "%)";
+        }
+
+        /// <summary>Authors the recording into the disc folder.</summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void Run()
+        {
+            this.authDVD.AddTitle(this.filenames);
         }
     }
 }
