@@ -396,11 +396,11 @@ namespace TORBENIX.Projects.DiskMenus
 
 		public override bool GetPropertiesSupported(ITypeDescriptorContext context)
 		{
-			return false;
+			return base.GetPropertiesSupported(context);
 		}
 		public override PropertyDescriptorCollection GetProperties(ITypeDescriptorContext context, object value, Attribute[] attributes)
 		{
-			return null;
+			return base.GetProperties(context, value, attributes);
 		}
 
 		public override bool GetStandardValuesSupported(ITypeDescriptorContext context)
@@ -483,11 +483,11 @@ namespace TORBENIX.Projects.DiskMenus
 
 		public override bool GetPropertiesSupported(ITypeDescriptorContext context)
 		{
-			return false;
+			return base.GetPropertiesSupported(context);
 		}
 		public override PropertyDescriptorCollection GetProperties(ITypeDescriptorContext context, object value, Attribute[] attributes)
 		{
-			return null;
+			return base.GetProperties(context, value, attributes);
 		}
 
 		public override bool GetStandardValuesSupported(ITypeDescriptorContext context)
