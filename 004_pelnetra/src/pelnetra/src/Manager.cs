@@ -363,6 +363,7 @@ namespace TORBENIX.Projects
     			CheckedListBox list = new CheckedListBox();
     			list.Dock = DockStyle.Fill;
     			list.CheckOnClick = true;
+    			list.DisplayMember = "Name";
     			foreach (VideoTrack track in tracks)
     				list.Items.Add(track, true);
     			Button ok = new Button();
