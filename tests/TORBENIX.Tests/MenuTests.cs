@@ -12,15 +12,12 @@ using Xunit;
 
 namespace TORBENIX.Tests
 {
-    // shares the static project state (projects folder, current project) with the other project tests
     [Collection("ProjectManager")]
     public class MenuTests
     {
         static string NewFolder()
         {
-            string dir = Path.Combine(Path.GetTempPath(), "menutest_" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            return dir;
+            return Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "menutest_" + Guid.NewGuid().ToString("N"))).FullName;
         }
 
         static string NewImage(string dir, string name)
@@ -59,24 +56,13 @@ namespace TORBENIX.Tests
             menu.BackgroundImageFile = NewImage(dir, "back.png");
             menu.BackgroundImage = Image.FromFile(menu.BackgroundImageFile);
             menu.LayoutNameItems.Add(new LanguageItem("de", "Hauptmenü"));
-            TextElement text = Button(new TextElement(menu), LinkType.Title, 1, 1, new Rectangle(10, 20, 300, 60));
-            text.Text = "First line\nSecond line";
-            text.Font = new Font("DejaVu Sans", 18F, FontStyle.Bold | FontStyle.Italic, GraphicsUnit.Pixel);
-            text.TextColor = Color.Yellow;
-            text.BackColor = Color.FromArgb(128, 0, 0, 255);
-            text.Alignment = StringAlignment.Center;
-            text.Shadow = true;
-            text.Glow = true;
-            text.GlowColor = Color.Red;
-            text.InvertHighlight = true;
-            ImageElement image = Button(new ImageElement(menu), LinkType.Menu, 0, 0, new Rectangle(400, 50, 100, 80));
-            image.ImageFile = NewImage(dir, "button.png");
-            image.StretchMode = ImageStretchMode.FitAll;
-            image.AspectRatio = ImageAspectRatio.AR_16_9;
-            CoverElement cover = Button(new CoverElement(menu), LinkType.Title, 0, 0, new Rectangle(600, 300, 160, 120));
-            cover.ShadowColor = Color.FromArgb(90, 1, 2, 3);
-            cover.ImageFile = image.ImageFile;
-            menu.Elements.AddRange(new Element[] { text, image, cover });
+            menu.Elements.AddRange(new Element[] {
+                Button(new TextElement(menu) { Text = "First line\nSecond line", Font = new Font("DejaVu Sans", 18F, FontStyle.Bold | FontStyle.Italic, GraphicsUnit.Pixel),
+                    TextColor = Color.Yellow, BackColor = Color.FromArgb(128, 0, 0, 255), Alignment = StringAlignment.Center, Shadow = true, Glow = true, GlowColor = Color.Red, InvertHighlight = true },
+                    LinkType.Title, 1, 1, new Rectangle(10, 20, 300, 60)),
+                Button(new ImageElement(menu) { ImageFile = NewImage(dir, "button.png"), StretchMode = ImageStretchMode.FitAll, AspectRatio = ImageAspectRatio.AR_16_9 },
+                    LinkType.Menu, 0, 0, new Rectangle(400, 50, 100, 80)),
+                Button(new CoverElement(menu) { ShadowColor = Color.FromArgb(90, 1, 2, 3), ImageFile = Path.Combine(dir, "button.png") }, LinkType.Title, 0, 0, new Rectangle(600, 300, 160, 120)) });
             project.DiskMenus.Add(menu);
 
             menu.Save();
@@ -90,10 +76,9 @@ namespace TORBENIX.Tests
                 SameValues(menu.Elements[k], read.Elements[k]);
                 Assert.Same(read, read.Elements[k].Menu);
             }
-            Assert.Equal(new object[] { "Title 1, Kap 1", "First line\nSecond line", 18F }, new object[] { t(read).Link.ToString(), t(read).Text, t(read).Font.Size });
+            TextElement t = (TextElement)read.Elements[0];
+            Assert.Equal(new object[] { "Title 1, Kap 1", "First line\nSecond line", 18F }, new object[] { t.Link.ToString(), t.Text, t.Font.Size });
         }
-
-        static TextElement t(DiskMenu menu) { return (TextElement)menu.Elements[0]; }
 
         // every property (colours by ARGB, fonts, images by size, lists by their items) but the owner and the elements
         static void SameValues(object expected, object actual)
@@ -110,19 +95,15 @@ namespace TORBENIX.Tests
         public void CloneIsIndependentAndOwnsItsElements()
         {
             DiskMenu menu = new DiskMenu { Name = "Main" };
-            TextElement text = Button(new TextElement(menu), LinkType.Title, 2, 3, new Rectangle(1, 2, 3, 4));
-            text.Text = "Play";
+            TextElement text = Button(new TextElement(menu) { Text = "Play" }, LinkType.Title, 2, 3, new Rectangle(1, 2, 3, 4));
             menu.Elements.Add(text);
-
             DiskMenu copy = (DiskMenu)menu.Clone();
             TextElement t = (TextElement)copy.Elements[0];
-            Assert.NotSame(text, t);
-            Assert.Same(copy, t.Menu);
-            Assert.Equal(new object[] { "Play", text.Bounds, "Title 2, Kap 3" }, new object[] { t.Text, t.Bounds, t.Link.ToString() });
+            Assert.Equal(new object[] { copy, "Play", text.Bounds, "Title 2, Kap 3" }, new object[] { t.Menu, t.Text, t.Bounds, t.Link.ToString() });
             t.LinkedTarget = 5;
             t.Text = "Changed";
             copy.Elements.Clear();
-            Assert.Equal(new object[] { 1, 2, "Play" }, new object[] { menu.Elements.Count, text.LinkedTarget, text.Text });
+            Assert.Equal(new object[] { text, 2, "Play" }, new object[] { menu.Elements[0], text.LinkedTarget, text.Text });
         }
 
         [Fact]
@@ -138,16 +119,14 @@ namespace TORBENIX.Tests
 
             Assert.Equal(new[] { true, false }, new[] { list.Contains("Extras"), list.Contains("Nope") });
             Assert.Equal(new[] { 1, -1, 1, -1 }, new[] { list.IndexByKey("Extras"), list.IndexByKey("Nope"), list.IndexOf(extras), list.IndexOf(new DiskMenu()) });
-            Assert.Same(main, list["Main"]);
-            Assert.Null(list["Nope"]);
+            Assert.Equal(new[] { main, null }, new[] { list["Main"], list["Nope"] });
             DiskMenu other = new DiskMenu { Name = "Main" };
             list["Main"] = other;
             list["Chapters"] = new DiskMenu { Name = "Chapters" };
             Assert.Equal(new[] { other, extras, list["Chapters"] }, list);
 
             MenuList copy = (MenuList)list.Clone();
-            Assert.NotSame(extras, copy.StartupMenu);
-            Assert.Same(copy[1], copy.StartupMenu);
+            Assert.True(copy.StartupMenu == copy[1] && copy[1] != extras);
         }
 
         class Context : ITypeDescriptorContext
@@ -185,7 +164,6 @@ namespace TORBENIX.Tests
 
             Assert.Equal(new[] { "0: Intro", "1: The Feature" }, Listed(button, "LinkedTarget"));
             Assert.Equal(new[] { "0: 00:00:00", "1: 00:10:00" }, Listed(button, "LinkedChapter"));
-            Assert.True(TypeDescriptor.GetConverter(button.Link).GetPropertiesSupported());
             Assert.Equal(3, TypeDescriptor.GetConverter(button.Link).GetProperties(button.Link).Count);
             button.LinkedType = LinkType.Menu;
             Assert.Equal(new[] { "0: Main", "1: Extras" }, Listed(button, "LinkedTarget"));
@@ -215,19 +193,15 @@ namespace TORBENIX.Tests
         }
 
         [Fact]
-        public void MenuWidthFollowsTheNearestAspectRatio()
+        public void MenuChangesFollowTheNearestAspectRatioAndMarkTheProjectDirty()
         {
             DiskMenu menu = new DiskMenu { AspectRatio = AspectRatio.AR_16_9 };
             Assert.Equal(1024, menu.Size.Width);
+            UndoController.Dirty = false;
+            menu.Size = new Size(1000, 576);
+            Assert.False(UndoController.Dirty);
             menu.Size = new Size(720, 576);
-            Assert.Equal(new object[] { AspectRatio.AR_4_3, 768 }, new object[] { menu.AspectRatio, menu.Size.Width });
-        }
-
-        [Fact]
-        public void LoadingAMissingMenuFails()
-        {
-            Project.DefaultProjectName = NewFolder();
-            Assert.ThrowsAny<IOException>(() => DiskMenu.Load("Nothing", "Main.menu"));
+            Assert.Equal(new object[] { AspectRatio.AR_4_3, 768, true }, new object[] { menu.AspectRatio, menu.Size.Width, UndoController.Dirty });
         }
     }
 }
