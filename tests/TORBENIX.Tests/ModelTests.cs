@@ -178,6 +178,19 @@ namespace TORBENIX.Tests
             Assert.Equal("kept - uninitialized", lost.ToString());
         }
 
+        [Fact]
+        public void TargetFileSizeLeavesTheCutsOutInWholeSectors()
+        {
+            ProjectManager.New("Size");
+            VideoTrack track = ProjectManager.AddVideoTrack(Recording("s1.ts"));
+            track.FileSegments.Add(Recording("s2.ts"));
+            Assert.Equal(2048, track.CalculateTargetFileSizeForAllFiles());
+            CutArea cut = new CutArea();
+            cut.fileSizeBytes = 752;
+            track.CutList.Add(cut);
+            Assert.Equal(2048, track.CalculateTargetFileSizeForAllFiles());
+        }
+
         static string Xml(VideoTrack track)
         {
             StringWriter writer = new StringWriter();

@@ -533,9 +533,6 @@ namespace TORBENIX.Projects
                 fileSizeSum += fi.Length;
             }
 
-            foreach (CutArea cut in CutList)
-                fileSizeSum -= cut.fileSizeBytes;
-
             fileSizeSum -= CutList.TotalCuttedBytes;
 
             int value = 2048;
