@@ -1,4 +1,5 @@
 using System;
+using AVSDKDemo.NativeAPIWrapper;
 
 namespace Writer;
 
@@ -23,7 +24,7 @@ public struct MediaInfo
 
     public string ToString()
     {
-        return null;
+        return Status + ", " + Size + " bytes, " + Speed + "x";
     }
 }
 /// <summary>
@@ -46,7 +47,7 @@ public struct ErrAvWriter
 
     public string ToString()
     {
-        return null;
+        return Function + ": " + Msg + " (" + Code + ")";
     }
 }
 
@@ -64,27 +65,30 @@ public class Writer : IDisposable
     /// <param name="discChecksum">Original disk's checkSum</param>
     public int Init(bool verifingResult, long discChecksum)
     {
-        return 0;
+        return Result(NativeAPI.avInit(verifingResult, discChecksum));
     }
 
     public int GetDevices()
     {
-        return 0;
+        return NativeAPI.avGetDeviceCount();
     }
 
     public string GetDeviceName(int deviceNo)
     {
-        return null;
+        return NativeAPI.avGetDeviceName(deviceNo);
     }
 
     public ValueType GetMediaInfo(int deviceNo)
     {
-        return null;
+        avMediaInfoStruct info;
+        if (Result(NativeAPI.avGetMediaInfo(deviceNo, out info)) != 0) return null;
+        return new MediaInfo { Bookmark = info.Label, Size = (int)info.Size, Status = info.Blank ? "blank" : "written", Speed = info.Speed };
     }
 
     public string GetDiscInfo(int deviceNo)
     {
-        return null;
+        ValueType info = GetMediaInfo(deviceNo);
+        return info == null ? lastErr.ToString() : ((MediaInfo)info).ToString();
     }
 
     /// <summary>
@@ -92,7 +96,10 @@ public class Writer : IDisposable
     /// </summary>
     public avProgress GetCurrentProgress()
     {
-        return default(avProgress);
+        double percent;
+        int state;
+        NativeAPI.avGetProgress(out percent, out state);
+        return new avProgress { Progress = percent, State = (avProgressState)state };
     }
 
     /// <summary>
@@ -100,19 +107,19 @@ public class Writer : IDisposable
     /// </summary>
     public ErrAvWriter GetLastError()
     {
-        return default(ErrAvWriter);
+        return lastErr;
     }
 
     public int DeviceControl(int deviceNo, avCtrlCmdM cmd)
     {
-        return 0;
+        return Result(NativeAPI.avDeviceControl(deviceNo, (int)cmd));
     }
 
     /// <param name="deviceNo"></param>
     /// <param name="mode">avEraseModeM</param>
     public int EraseDisk(int deviceNo, avEraseModeM mode)
     {
-        return 0;
+        return Result(NativeAPI.avEraseDisc(deviceNo, mode == avEraseModeM.DiscMinimally));
     }
 
     /// <summary>
@@ -124,7 +131,7 @@ public class Writer : IDisposable
     /// <param name="validLabel">Disc label</param>
     public int WriteDvdVideoToDisc(int deviceNo, string path, bool fullspeed, string validLabel)
     {
-        return 0;
+        return Result(NativeAPI.avWriteFolder(deviceNo, path, null, false, fullspeed, validLabel));
     }
 
     /// <summary>
@@ -133,7 +140,7 @@ public class Writer : IDisposable
     /// <param name="validLabel">Disc label</param>
     public int WriteDvdVideoToImage(string path, string isoFilename, avMediaTypeM targetMedia, string validLabel)
     {
-        return 0;
+        return Result(NativeAPI.avWriteFolder(-1, path, isoFilename, false, true, validLabel));
     }
 
     /// <summary>
@@ -143,7 +150,7 @@ public class Writer : IDisposable
     /// <param name="validLabel">Disc label</param>
     public int WriteBdToDisc(int deviceNo, string path, bool fullspeed, string validLabel)
     {
-        return 0;
+        return Result(NativeAPI.avWriteFolder(deviceNo, path, null, true, fullspeed, validLabel));
     }
 
     /// <summary>
@@ -152,7 +159,7 @@ public class Writer : IDisposable
     /// <param name="validLabel">Disc label</param>
     public int WriteBdToImage(string path, string isoFilename, avMediaTypeM targetMedia, string validLabel)
     {
-        return 0;
+        return Result(NativeAPI.avWriteFolder(-1, path, isoFilename, true, true, validLabel));
     }
 
     /// <summary>
@@ -161,7 +168,7 @@ public class Writer : IDisposable
     /// <param name="fullspeed">Write at full speed</param>
     public int WriteIsoImage(int deviceNo, string isoFilename, bool fullspeed)
     {
-        return 0;
+        return Result(NativeAPI.avWriteImage(deviceNo, isoFilename, fullspeed));
     }
 
     /// <summary>
@@ -169,6 +176,7 @@ public class Writer : IDisposable
     /// </summary>
     protected virtual void Dispose(bool s)
     {
+        NativeAPI.avRelease();
     }
 
     /// <summary>
@@ -176,6 +184,20 @@ public class Writer : IDisposable
     /// </summary>
     public void Dispose()
     {
+        Dispose(true);
+        GC.SuppressFinalize(this);
+    }
+
+    // keeps the SDK's error of a call that failed as the last error
+    private int Result(avErr err)
+    {
+        if (err != avErr.avOK)
+        {
+            string msg, function;
+            NativeAPI.avGetLastError(out msg, out function);
+            lastErr = new ErrAvWriter { Msg = msg, Function = function, Code = (int)err };
+        }
+        return (int)err;
     }
 }
 /// <summary>

@@ -3,6 +3,9 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Windows.Forms;
 using System.Runtime.CompilerServices;
+using System.IO;
+using DrvBasics;
+using TORBENIX.Basics;
 using WriterErrorType = AVSDKDemo.NativeAPIWrapper.avErr;
 using WriterMessageType = AVSDKDemo.NativeAPIWrapper.avMsg;
 using WriterMessageStructure = AVSDKDemo.NativeAPIWrapper.avMsgStruct;
@@ -38,13 +41,26 @@ namespace TORBENIX.Authoring
 
         private static WriterMessageCallBack messageCallback;
 
+        // the writer whose operation runs (the erase threads reach it)
+        private static WriterInterfacePoint current;
+
+        // what the running operation writes and where to
+        private string sourcePath;
+
+        private string targetPath;
+
+        private ContainerProgress progress;
+
         /**
          *  Writer setup.
          */
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override bool Setup()
         {
-            return false;
+            lastStatus = writer.Init(false, 0);
+            AVSDKDemo.NativeAPIWrapper.NativeAPI.avSetMsgCallback(messageCallback, IntPtr.Zero);
+            isInitialised = lastStatus == 0;
+            return isInitialised;
         }
 
         /**
@@ -53,6 +69,8 @@ namespace TORBENIX.Authoring
         [MethodImpl(MethodImplOptions.NoInlining)]
         public WriterInterfacePoint()
         {
+            writer = new Writer.Writer();
+            writerDevices = new List<string>();
         }
 
         /**
@@ -63,7 +81,15 @@ namespace TORBENIX.Authoring
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                if (!isInitialised) Setup();
+                if (!isScanning)
+                {
+                    isScanning = true;
+                    ScanThread = new Thread(() => ScanDevicesThread());
+                    ScanThread.Start();
+                }
+                ScanThread.Join();
+                return writerDevices;
             }
         }
 
@@ -75,11 +101,12 @@ namespace TORBENIX.Authoring
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return writerDevice;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                writerDevice = value;
             }
         }
 
@@ -89,7 +116,15 @@ namespace TORBENIX.Authoring
         [MethodImpl(MethodImplOptions.NoInlining)]
         private int ScanDevicesThread()
         {
-            return 0;
+            List<string> devices = new List<string>();
+            int count = writer.GetDevices();
+            for (int i = 0; i < count; i++)
+            {
+                devices.Add(writer.GetDeviceName(i));
+            }
+            writerDevices = devices;
+            isScanning = false;
+            return count;
         }
 
         /**
@@ -98,12 +133,19 @@ namespace TORBENIX.Authoring
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override MediaInfo GetMediaInfo()
         {
-            return null;
+            if (!isInitialised) Setup();
+            ValueType info = writer.GetMediaInfo(writerDevices.IndexOf(writerDevice));
+            if (info == null) return null;
+            Writer.MediaInfo mi = (Writer.MediaInfo)info;
+            return new MediaInfo { Status = mi.Status, Size = mi.Size, Speed = mi.Speed };
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void Abort()
         {
+            // releasing the SDK stops its running operation
+            writer.Dispose();
+            isInitialised = false;
         }
 
         /**
@@ -112,19 +154,36 @@ namespace TORBENIX.Authoring
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override bool EraseDisk()
         {
-            return false;
+            return EraseDisk(IntPtr.Zero);
         }
         
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override bool EraseDisk(IntPtr progressHandle)
         {
-            return false;
+            return Run(WriteMode.EraseQuick, progressHandle);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override bool EraseDiskFull(IntPtr progressHandle)
         {
-            return false;
+            return Run(WriteMode.EraseFull, progressHandle);
+        }
+
+        /**
+         *  Runs a disk operation on its thread and shows its progress until it ends.
+         */
+        private bool Run(WriteMode mode, IntPtr progressHandle)
+        {
+            if (!isInitialised && !Setup()) return false;
+            Thread operation = new Thread(DoDiskOperation);
+            BeginProgress(progressHandle);
+            operation.Start(mode);
+            while (!operation.Join(100))
+            {
+                progress.Progress = (int)GetProgress().Progress;
+            }
+            EndProgress(progressHandle);
+            return lastStatus == 0;
         }
 
         /**
@@ -133,6 +192,20 @@ namespace TORBENIX.Authoring
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void DoDiskOperation(object op)
         {
+            int device = writerDevices.IndexOf(writerDevice);
+            bool fullSpeed = !new AuthoringPreferences().ReduceWriteSpeed;
+            string label = Path.GetFileNameWithoutExtension(sourcePath.TrimEnd('\\', '/'));
+            current = this;
+            switch ((WriteMode)op)
+            {
+                case WriteMode.WriteBdDisc: lastStatus = writer.WriteBdToDisc(device, sourcePath, fullSpeed, label); break;
+                case WriteMode.WriteDvdDisc: lastStatus = writer.WriteDvdVideoToDisc(device, sourcePath, fullSpeed, label); break;
+                case WriteMode.WriteBdIso: lastStatus = writer.WriteBdToImage(sourcePath, targetPath, avMediaTypeM.BdRSR, label); break;
+                case WriteMode.WriteDvdIso: lastStatus = writer.WriteDvdVideoToImage(sourcePath, targetPath, avMediaTypeM.DvdR, label); break;
+                case WriteMode.WriteIso: lastStatus = writer.WriteIsoImage(device, sourcePath, fullSpeed); break;
+                case WriteMode.EraseQuick: DoQuickErase(); break;
+                case WriteMode.EraseFull: DoFullErase(); break;
+            }
         }
 
         /**
@@ -141,19 +214,30 @@ namespace TORBENIX.Authoring
         [MethodImpl(MethodImplOptions.NoInlining)]
         public avProgress GetProgress()
         {
-            return writer.GetProgress();
+            return writer.GetCurrentProgress();
+        }
+
+        /**
+         *  Open the tray of the selected device (auto eject after writing).
+         */
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public bool Eject()
+        {
+            return writer.DeviceControl(writerDevices.IndexOf(writerDevice), avCtrlCmdM.OpenTray) == 0;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override bool Write(string folder, IntPtr progressHandle)
         {
-            return false;
+            sourcePath = folder;
+            return Run(Directory.Exists(Path.Combine(folder, "BDMV")) ? WriteMode.WriteBdDisc : WriteMode.WriteDvdDisc, progressHandle);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override bool WriteImage(string isoName, IntPtr progressHandle)
         {
-            return false;
+            sourcePath = isoName;
+            return Run(WriteMode.WriteIso, progressHandle);
         }
 
         /**
@@ -171,7 +255,9 @@ namespace TORBENIX.Authoring
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override bool CreateDvdImage(string videoTsFolder, string imagePath, IntPtr progressHandle)
         {
-            return false;
+            sourcePath = videoTsFolder;
+            targetPath = imagePath;
+            return Run(WriteMode.WriteDvdIso, progressHandle);
         }
 
         /**
@@ -180,17 +266,21 @@ namespace TORBENIX.Authoring
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool CreateBdImage(string bdmvFolder, string imagePath, IntPtr progressHandle)
         {
-            return false;
+            sourcePath = bdmvFolder;
+            targetPath = imagePath;
+            return Run(WriteMode.WriteBdIso, progressHandle);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void BeginProgress(IntPtr progressHandle)
         {
+            progress = new ContainerProgress(progressHandle, (int)CommonVars.CommonVarsKey.Write);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void EndProgress(IntPtr progressHandle)
         {
+            progress.Progress = lastStatus == 0 ? (int)CommonVars.CommonVarsKey.Range : 0;
         }
 
         /**
@@ -199,17 +289,19 @@ namespace TORBENIX.Authoring
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static List<int> WriterErrorList()
         {
-            return null;
+            return writerErrors;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static void DoQuickErase()
         {
+            current.lastStatus = current.writer.EraseDisk(current.writerDevices.IndexOf(current.writerDevice), avEraseModeM.DiscMinimally);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static void DoFullErase()
         {
+            current.lastStatus = current.writer.EraseDisk(current.writerDevices.IndexOf(current.writerDevice), avEraseModeM.Disc);
         }
 
         /**
@@ -218,6 +310,8 @@ namespace TORBENIX.Authoring
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static void WriterError(string description, WriterErrorType error)
         {
+            writerErrors.Add((int)error);
+            LogWriter.WriteLine("Writer error " + error + ": " + description);
         }
 
 
@@ -227,11 +321,21 @@ namespace TORBENIX.Authoring
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static void WriterMessage(IntPtr ptr, ref WriterMessageStructure data)
         {
+            if (data.Type == WriterMessageType.avMsgError)
+            {
+                WriterError(data.Text, data.Error);
+            }
+            else
+            {
+                LogWriter.WriteLine(data.Text);
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         static WriterInterfacePoint()
         {
+            writerErrors = new List<int>();
+            messageCallback = new WriterMessageCallBack(WriterMessage);
         }
     }
 }

@@ -6,7 +6,6 @@ using DvdAuthor.Properties;
 using System.IO;
 using DrvBasics;
 using System.ComponentModel;
-using DVDAuthorGUI;
 
 namespace TORBENIX.Authoring
 {

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Diagnostics;
 using DrvBasics;
-using Toolsworx.Behaviours;
 using System.Collections.Generic;
 using TORBENIX.Basics;
 
@@ -30,6 +29,8 @@ namespace TORBENIX.Authoring
 
         public WriterInterfaceImgBurnIntern()
 		{
+            // the ImgBurn shipped with the program
+            m_ImgBurnExe = ImgBurn = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ImgBurn.exe");
 		}
 
         public override bool Setup()
@@ -82,6 +83,11 @@ namespace TORBENIX.Authoring
 
         public override MediaInfo GetMediaInfo()
         {
+            _doPrepare();
+            foreach (_CdRomUsage cdus in ImgBurnHelper.GetAvailCdRoms(System.IO.Path.ChangeExtension(m_ImgBurnExe, ".exe.driveusage.xml")))
+            {
+                if (cdus.ToString() == m_sSelectedDevice) return new MediaInfo { Status = cdus.Media, Size = cdus.Size };
+            }
             return null;
         }
 
@@ -106,14 +112,14 @@ namespace TORBENIX.Authoring
 
         public override bool EraseDisk()
         {
-            return false;
+            return EraseDisk(IntPtr.Zero);
         }
 
         public override bool EraseDisk(IntPtr progressHandle)
         {
             if (DiskProject.FormatType == DiskProject.Type.format4)
             {
-                EraseBlueRay(progressHandle);
+                return EraseBlueRay(progressHandle);
             }
             return false;
         }
@@ -122,14 +128,14 @@ namespace TORBENIX.Authoring
         {
             if (DiskProject.FormatType == DiskProject.Type.format4)
             {
-                EraseBlueRay(progressHandle);
+                return EraseBlueRay(progressHandle);
             }
             return false;
         }
 
         private String GetImgBurnDeviceId()
         {
-          return "";
+          return m_sSelectedDevice ?? "";
         }
 
         /// <param name="folder">Folder to be burned</param>
@@ -235,7 +241,7 @@ namespace TORBENIX.Authoring
                         bRet = WriteDVD(folder, this.SelectedDevice, dbi.DestDevice, dbi.DestSpeed, progressHandle);
                     }
 
-                    if (!bWrite) bRet = WriteDVD(folder, progressHandle);
+                    if (!bWrite) bRet = base.WriteDVD(folder, progressHandle);
                 }
                 else if (DiskProject.FormatType == DiskProject.Type.format4)
                 {
@@ -275,6 +281,7 @@ namespace TORBENIX.Authoring
         public override bool CreateDvdImage(string videoTsFolder, string imagePath, IntPtr progressHandle)
         {
             List<FileInfo> lFi = new List<FileInfo>();           
+            this.DiskProject.isoName = imagePath;
             lFi = WriterInterfaceGeneric.FindVrFolders(videoTsFolder);
             return ImgBurnLayout.WriteLayoutFile(System.IO.Path.GetDirectoryName(imagePath), lFi, BluRayType.none, this.DiskProject, progressHandle);
         }
