@@ -78,7 +78,7 @@ namespace TORBENIX.Tests
             bool shown = false;
             Timer timer = new Timer { Interval = 200 };
             timer.Tick += delegate {
-                foreach (Form f in Application.OpenForms) { shown = true; f.DialogResult = DialogResult.Cancel; f.Close(); break; }
+                foreach (Form f in Application.OpenForms) if (f is UntrustedErrorForm || f.GetType().Name == "MessageBoxForm") { shown = true; f.DialogResult = DialogResult.Cancel; f.Close(); break; }
             };
             timer.Start();
             try { action(); } finally { timer.Stop(); }

@@ -14,10 +14,6 @@ namespace TORBENIX.Services {
                 this.Method = method;
                 this.Time = DateTime.Now;
             }
-
-            public override string ToString() {
-                return this.Time.ToString("s") + " " + this.Method;
-            }
         }
 
         //One web request with the calls made up to it
