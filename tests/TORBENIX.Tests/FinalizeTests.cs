@@ -1,7 +1,5 @@
 using System;
-using System.Diagnostics;
 using System.IO;
-using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -32,6 +30,7 @@ namespace TORBENIX.Tests
             AuthoringPreferences preferences = new AuthoringPreferences();
             preferences.OutputFolder = Path.Combine(dir, "out");
             preferences.TemporaryFolder = Path.Combine(dir, "tmp");
+            preferences.WriterInterface = 3;   // the burner SDK
             preferences.Save();
         }
 
@@ -161,15 +160,12 @@ namespace TORBENIX.Tests
             Assert.Equal("Author failed.", Status);
             Assert.Contains("second.ts", ErrorLog);
 
-            // shrinking needs the full version of the DVD shrink add-on: the demo notice, no shrinking
+            // shrinking needs the DVD shrink add-on beside the program (the test host has none)
             File.WriteAllBytes(Path.Combine(dir, "src", "second.ts"), new byte[10]);
             project.UseCompress = true;
             Click("buttonCreateImage");
             Assert.Equal("Shrink failed.", Status);
-            Assert.Contains("not a full version", ErrorLog);
-            foreach (string proc in Directory.GetDirectories("/proc").Where(p => char.IsDigit(Path.GetFileName(p)[0])))
-                try { if (File.ReadAllText(Path.Combine(proc, "cmdline")).Contains("compress.exe\0-demo")) Process.GetProcessById(int.Parse(Path.GetFileName(proc))).Kill(); }
-                catch (IOException) { }
+            Assert.Contains("not installed", ErrorLog);
         }
 
         [Fact]
