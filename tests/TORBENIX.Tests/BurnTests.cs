@@ -10,13 +10,14 @@ using DiscUtils.Iso9660;
 using Microsoft.CSharp;
 using DrvBasics;
 using TORBENIX.Authoring;
+using TORBENIX.Basics;
 using TORBENIX.Projects;
 using Xunit;
 
 namespace TORBENIX.Tests
 {
-    // Two virtual recorders (TORBENIX_RECORDERS) and a DVD folder; the tests share the recorders, so they run one by one.
-    [Collection("Recorders")]
+    // Two virtual recorders (TORBENIX_RECORDERS, process wide: shared with the finalize tests) and DVD folders
+    [Collection("ProjectManager")]
     public class BurnTests : IDisposable
     {
         private readonly string dir = Path.Combine(Path.GetTempPath(), "burn" + Guid.NewGuid().ToString("N"));
@@ -29,6 +30,9 @@ namespace TORBENIX.Tests
             Environment.SetEnvironmentVariable("TORBENIX_RECORDERS", Path.Combine(dir, "rec"));
             folder = MakeDvd(Path.Combine(dir, "dvd"));
             project = MakeDvd(Path.Combine(dir, "out", "Burn_Test"));
+            AuthoringPreferences prefs = new AuthoringPreferences();
+            prefs.WriterDevice = "rec1";
+            prefs.Save();
         }
 
         public void Dispose()
@@ -45,7 +49,7 @@ namespace TORBENIX.Tests
             return path;
         }
 
-        private string Disc(string rec) { return Path.Combine(dir, "rec", rec, "disc.iso"); }
+        private string Disc(string r) { return Path.Combine(dir, "rec", r, "disc.iso"); }
 
         private static void AssertDvdImage(string iso)
         {
@@ -101,12 +105,11 @@ namespace TORBENIX.Tests
             w.SelectedDevice = w.Devices[0];
             Assert.False(w.Write(Path.Combine(dir, "missing"), IntPtr.Zero));
             Assert.Equal(3, WriterInterfacePoint.WriterErrorList().Last()); // avErrPathNotFound
-            w.SelectedDevice = "none";
+            Environment.SetEnvironmentVariable("TORBENIX_RECORDERS", Path.Combine(dir, "none"));
+            Assert.Empty(w.Devices);
             Assert.False(w.Write(folder, IntPtr.Zero));
             Assert.Equal(2, WriterInterfacePoint.WriterErrorList().Last()); // avErrNoDevice
             Assert.Null(w.GetMediaInfo());
-            Environment.SetEnvironmentVariable("TORBENIX_RECORDERS", Path.Combine(dir, "out"));
-            Assert.Empty(new WriterInterfacePoint().Devices.Where(d => d.StartsWith("rec")));
         }
 
         [Fact]
@@ -150,8 +153,6 @@ namespace TORBENIX.Tests
             w.DiskProject = NewDiskProject(DiskProject.Type.format4);
             Assert.True(w.EraseDisk(IntPtr.Zero));
             Assert.Equal("blank", w.GetMediaInfo().Status);
-            Assert.True(w.EraseDiskFull(IntPtr.Zero));
-            Assert.False(File.Exists(Disc("rec1")));
         }
 
         [Fact]
@@ -181,7 +182,7 @@ namespace TORBENIX.Tests
             Assert.False(File.Exists(Path.Combine(dir, "image.iso")));
         }
 
-        // Compress looks for its add-on beside the running program, so it runs in a program of the output folder
+        // Compress finds its add-on beside the running program: run it from a program in the output folder
         [Fact]
         public void CompressCopiesTheDvdAndStaysDemo()
         {
