@@ -452,13 +452,13 @@ namespace TORBENIX.Authoring
                 images = Directory.GetFiles(styleFolder, "*.jpg");
             if (images.Length == 0)
             {
-                this.statusText.Text = "The style " + preferences.SelectedLayout + " has no background.";
+                this.statusText.Text = "The style " + Path.GetFileName(styleFolder) + " has no background.";
                 return;
             }
             foreach (DiskMenu menu in project.DiskMenus)
                 menu.BackgroundImageFile = images[0];
             ProjectManager.Save();
-            this.statusText.Text = "Style " + preferences.SelectedLayout + " applied.";
+            this.statusText.Text = "Style " + Path.GetFileName(styleFolder) + " applied.";
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -479,7 +479,7 @@ namespace TORBENIX.Authoring
                 {
                     string image = menu.ValidName + Path.GetExtension(menu.BackgroundImageFile);
                     File.Copy(menu.BackgroundImageFile, Path.Combine(folder, image), true);
-                    html.Append("<img src=\"").Append(image).Append("\">\n");
+                    html.Append("<img src=\"").Append(Uri.EscapeDataString(image)).Append("\">\n");
                 }
             }
             html.Append("<ul>\n");
