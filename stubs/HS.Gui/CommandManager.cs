@@ -9,20 +9,19 @@ namespace HS.Gui.CommandManagement
 	{
 		public delegate void ExecuteHandler(Command cmd);
 
+		private readonly ExecuteHandler handlerExecute;
+
 		public Command(string strTag, ExecuteHandler handlerExecute)
 		{
 			this.Tag = strTag;
-			this.OnExecute = handlerExecute;
+			this.handlerExecute = handlerExecute;
 		}
 
 		public string Tag { get; }
-		public bool Enabled { get; set; } = true;
-		public event ExecuteHandler OnExecute;
 
 		public void Execute()
 		{
-			if (this.Enabled && this.OnExecute != null)
-				this.OnExecute(this);
+			this.handlerExecute(this);
 		}
 	}
 
@@ -30,17 +29,17 @@ namespace HS.Gui.CommandManagement
 	{
 		private readonly Dictionary<string, Command> commands = new Dictionary<string, Command>();
 
-		public Command this[string tag] => this.commands.TryGetValue(tag, out Command cmd) ? cmd : null;
-
-		public void Add(Command cmd) => this.commands[cmd.Tag] = cmd;
-
-		public bool Execute(string tag)
+		public void Add(Command cmd)
 		{
-			Command cmd = this[tag];
-			if (cmd == null)
+			this.commands[cmd.Tag] = cmd;
+		}
+
+		public void Execute(string tag)
+		{
+			Command cmd;
+			if (!this.commands.TryGetValue(tag, out cmd))
 				throw new ArgumentException("Unknown command: " + tag);
 			cmd.Execute();
-			return cmd.Enabled;
 		}
 	}
 }
