@@ -1,15 +1,17 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
 using TORBENIX.Authoring.DiskMenus;
 using TORBENIX.Basics;
 using TORBENIX.Projects;
 using TORBENIX.Projects.DiskMenus;
+using TORBENIX.Services;
 
 namespace TORBENIX.Authoring
 {
     /// <summary>
-    /// The start: TORBENIX.exe &lt;project&gt; [add &lt;file&gt;... | menu | info &lt;recording&gt; | preview]
+    /// The start: TORBENIX.exe &lt;project&gt; [add &lt;file&gt;... | menu | info &lt;recording&gt; | preview | devices]
     /// </summary>
     public static class Program
     {
@@ -18,7 +20,7 @@ namespace TORBENIX.Authoring
         {
             if (args.Length == 0)
             {
-                Console.Error.WriteLine("TORBENIX.exe <project> [add <file>... | menu | info <recording> | preview]");
+                Console.Error.WriteLine("TORBENIX.exe <project> [add <file>... | menu | info <recording> | preview | devices]");
                 return 1;
             }
             Application.EnableVisualStyles();
@@ -59,6 +61,25 @@ namespace TORBENIX.Authoring
                 case "preview":
                     DiskMenu menu = ProjectMenu(project);
                     Application.Run(new PreviewMenu(menu.XmlPath, menu.AspectRatio == AspectRatio.AR_16_9));
+                    break;
+                case "devices":
+                    Dictionary<int, DeviceInfoService.Device> devices;
+                    try
+                    {
+                        devices = DeviceInfoService.Devices;
+                    }
+                    catch (Exception e)
+                    {
+                        Console.Error.WriteLine("No device list: " + e.Message);
+                        return 1;
+                    }
+                    if (devices == null)
+                    {
+                        Console.Error.WriteLine("No device list: the service refused it");
+                        return 1;
+                    }
+                    foreach (DeviceInfoService.Device device in devices.Values)
+                        Console.WriteLine(device.ID + "\t" + device.Name + "\t" + device.Category + "\t" + device.Resolution);
                     break;
                 default:
                     Console.Error.WriteLine("Unknown verb " + verb);
