@@ -12,7 +12,7 @@ public struct MediaInfo
     /// <summary>
     /// Kích thước
     /// </summary>
-    public int Size;
+    public long Size;
     /// <summary>
     /// Trạng thái
     /// </summary>
@@ -82,7 +82,7 @@ public class Writer : IDisposable
     {
         avMediaInfoStruct info;
         if (Result(NativeAPI.avGetMediaInfo(deviceNo, out info)) != 0) return null;
-        return new MediaInfo { Bookmark = info.Label, Size = (int)info.Size, Status = info.Blank ? "blank" : "written", Speed = info.Speed };
+        return new MediaInfo { Bookmark = info.Label, Size = info.Size, Status = info.Blank ? "blank" : "written", Speed = info.Speed };
     }
 
     public string GetDiscInfo(int deviceNo)

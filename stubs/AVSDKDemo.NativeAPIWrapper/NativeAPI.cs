@@ -56,6 +56,7 @@ namespace AVSDKDemo.NativeAPIWrapper
         {
             initialised = true;
             cancel = false;
+            progress = 0;
             return avErr.avOK;
         }
 

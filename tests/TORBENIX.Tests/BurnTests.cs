@@ -98,6 +98,18 @@ namespace TORBENIX.Tests
         }
 
         [Fact]
+        public void SdkWriterReportsALargeDiscAndErasesItWithoutAnEarlierWrite()
+        {
+            using (FileStream fs = File.Create(Disc("rec1")))
+                fs.SetLength(3L << 30);
+            WriterInterfacePoint w = new WriterInterfacePoint();
+            w.SelectedDevice = w.Devices[0];
+            Assert.Equal(3L << 30, w.GetMediaInfo().Size);
+            Assert.True(w.EraseDisk(IntPtr.Zero));
+            Assert.False(File.Exists(Disc("rec1")));
+        }
+
+        [Fact]
         public void SdkWriterErrorsGoToTheErrorList()
         {
             WriterInterfacePoint w = new WriterInterfacePoint();
@@ -153,6 +165,21 @@ namespace TORBENIX.Tests
             w.DiskProject = NewDiskProject(DiskProject.Type.format4);
             Assert.True(w.EraseDisk(IntPtr.Zero));
             Assert.Equal("blank", w.GetMediaInfo().Status);
+        }
+
+        [Fact]
+        public void ImgBurnWritesTheImagesOfAFactoryCompatibleBluRay()
+        {
+            WriterInterfaceImgBurnIntern w = NewImgBurn(DiskProject.Type.format4);
+            w.DiskProject.BlueRayIsFactoryCompatibel = true;
+            string bd = Path.Combine(dir, "bd");
+            Directory.CreateDirectory(Path.Combine(bd, "BDMV"));
+            File.WriteAllText(Path.Combine(bd, "BDMV", "index.bdmv"), "index");
+            File.WriteAllText(Path.Combine(bd, "info.txt"), "meta");
+            Assert.True(w.WriteDVD(bd, IntPtr.Zero));
+            Assert.True(File.Exists(Path.Combine(bd, "isoBd.iso")));
+            // both images are written in turn, the last one stays on the disc
+            Assert.Equal(File.ReadAllBytes(Path.Combine(bd, "isoMeta.iso")), File.ReadAllBytes(Disc("rec1")));
         }
 
         [Fact]

@@ -194,7 +194,7 @@ namespace TORBENIX.Authoring
         {
             int device = writerDevices.IndexOf(writerDevice);
             bool fullSpeed = !new AuthoringPreferences().ReduceWriteSpeed;
-            string label = Path.GetFileNameWithoutExtension(sourcePath.TrimEnd('\\', '/'));
+            string label = sourcePath == null ? null : Path.GetFileNameWithoutExtension(sourcePath.TrimEnd('\\', '/'));
             current = this;
             switch ((WriteMode)op)
             {

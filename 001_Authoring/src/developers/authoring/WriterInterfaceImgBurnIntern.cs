@@ -146,10 +146,13 @@ namespace TORBENIX.Authoring
             _DiskBurnerId dbi;
 
             if (string.IsNullOrEmpty(folder)) throw new MissingMemberException("No project file!");
-            if (! Directory.Exists(folder)) throw new MissingMemberException("Folder not exists!");
+            if (! Directory.Exists(folder) && ! File.Exists(folder)) throw new MissingMemberException("Folder not exists!");
 
             if (File.Exists(m_ImgBurnExe))
             {
+                // an image file (the Blu-ray images isoBd.iso, isoMeta.iso) is written as it is
+                if (File.Exists(folder)) return RunImgBurn("/MODE WRITE /SRC \"" + folder + "\" /DEST \"" + GetImgBurnDeviceId() + "\" /START /CLOSE", progressHandle);
+
                 ContainerProgress cm = new ContainerProgress(progressHandle, (int)(CommonVars.CommonVarsKey.Write));
                 dbi = new _DiskBurnerId(folder);
 
