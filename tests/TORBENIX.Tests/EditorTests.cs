@@ -148,6 +148,12 @@ namespace TORBENIX.Tests
             editor.ClickAt(50, 25);            // ordering has ended: this selects
             Assert.Same(first, editor.SelectedElement);
             Assert.Equal(2, first.ID);
+
+            // ended early with Escape: the buttons not clicked follow the clicked one
+            editor.StartOrderElements();
+            editor.ClickAt(50, 120);
+            editor.Key(Keys.Escape);
+            Assert.Equal(new[] { 2, 3, 1 }, new[] { first.ID, third.ID, second.ID });
         }
 
         class Preview : PreviewMenu

@@ -185,6 +185,15 @@ namespace TORBENIX.Tests
             Assert.Equal(2500, new FileInfo(Path.Combine(videoTs, "VTS_01_1.VOB")).Length);
             Assert.False(File.Exists(Path.Combine(videoTs, "VTS_01_2.VOB")));
             Assert.Equal(1000, new FileInfo(Path.Combine(videoTs, "VTS_02_1.VOB")).Length);
+
+            // a recording of the same file name from another folder stays a title of its own
+            string same = Path.Combine(dir, "other", "second.ts");
+            Directory.CreateDirectory(Path.GetDirectoryName(same));
+            File.WriteAllBytes(same, new byte[300]);
+            ProjectManager.AddVideoTrack(same);
+            Assert.True(disk.Run(Steps.Prepare | Steps.Author, null, IntPtr.Zero));
+            Assert.Equal(1000, new FileInfo(Path.Combine(videoTs, "VTS_02_1.VOB")).Length);
+            Assert.Equal(300, new FileInfo(Path.Combine(videoTs, "VTS_03_1.VOB")).Length);
         }
 
         [Fact]

@@ -636,8 +636,8 @@ namespace TORBENIX.Authoring
             else if (!this.succeeded && File.Exists(LogWriter.LogFile))
             {
                 // the writer's own messages of this run, from its log
-                string log = File.ReadAllText(LogWriter.LogFile);
-                this.labelErrorLog.Text = log.Length > this.logStart ? log.Substring((int)this.logStart).Trim() : "";
+                byte[] log = File.ReadAllBytes(LogWriter.LogFile);
+                this.labelErrorLog.Text = log.Length > this.logStart ? Encoding.UTF8.GetString(log, (int)this.logStart, log.Length - (int)this.logStart).Trim() : "";
             }
             bool ejected = this.succeeded && this.ejectAfterWrite && this._writerIf is WriterInterfacePoint
                 && ((WriterInterfacePoint)this._writerIf).Eject();

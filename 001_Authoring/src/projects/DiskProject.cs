@@ -144,7 +144,8 @@ namespace TORBENIX.Authoring
             Directory.CreateDirectory(this.temporaryFolder);
             for (int i = 0; i < files.Count && !this.aborted; i++)
             {
-                string prepared = Path.Combine(this.temporaryFolder, Path.GetFileName(files[i][0]));
+                // numbered: recordings from different folders may share a file name
+                string prepared = Path.Combine(this.temporaryFolder, (i + 1) + "_" + Path.GetFileName(files[i][0]));
                 using (FileStream target = File.Create(prepared))
                     foreach (string segment in files[i])
                         using (FileStream source = File.OpenRead(segment))
@@ -180,9 +181,11 @@ namespace TORBENIX.Authoring
                 throw new InvalidOperationException("The DVD shrink add-on is not a full version.");
             }
             string shrunk = this.CombinedProjectFolder + "_shrink";
-            compress.CompressDisk(this.authDVD.DiscFolder, Path.Combine(shrunk, "VIDEO_TS"), 4480);
-            Directory.Delete(this.authDVD.DiscFolder, true);
-            Directory.Move(Path.Combine(shrunk, "VIDEO_TS"), this.authDVD.DiscFolder);
+            // the authored DVD, of this run or of an earlier one
+            string disc = Path.Combine(this.CombinedProjectFolder, "VIDEO_TS");
+            compress.CompressDisk(disc, Path.Combine(shrunk, "VIDEO_TS"), 4480);
+            Directory.Delete(disc, true);
+            Directory.Move(Path.Combine(shrunk, "VIDEO_TS"), disc);
             Directory.Delete(shrunk, true);
             return true;
         }

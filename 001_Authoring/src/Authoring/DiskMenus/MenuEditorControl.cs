@@ -193,8 +193,13 @@ namespace TORBENIX.Authoring.DiskMenus
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void StopOrderElements()
         {
+            // the buttons not clicked before ordering ends follow the clicked ones
             foreach (Element element in this.menu.Elements)
+            {
+                if (this.GetEditMode() == EditMode.OrderElements && element is ButtonElement && this.layout.GetMode(element) == 0)
+                    ((ButtonElement)element).ID = ++this.elementOrder;
                 this.layout.SetMode(element, 0);
+            }
             this.StartSelection();
             this.Refresh();
             if (this.menuView != null)

@@ -42,7 +42,8 @@ namespace TORBENIX.Authoring.Internal
                     this.size = value.Size;
                 this.backgroundImage = value.BackgroundImage;
                 if (this.backgroundImage == null && value.BackgroundImageFile != null && File.Exists(value.BackgroundImageFile))
-                    this.backgroundImage = Image.FromFile(value.BackgroundImageFile);
+                    using (Image file = Image.FromFile(value.BackgroundImageFile))
+                        this.backgroundImage = new Bitmap(file);
             }
         }
 
