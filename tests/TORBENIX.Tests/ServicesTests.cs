@@ -72,6 +72,18 @@ namespace TORBENIX.Tests
             Assert.Equal("Kathrein UFS 912", DeviceInfoService.Devices[102].Name);
         }
 
+        [Fact]
+        public void AFailedUpdateDoesNotBlockTheNextOne()
+        {
+            server.Stop();
+            Assert.Throws<WebException>(() => DeviceInfoService.UpdateDeviceData());
+            bool failed = false;
+            System.Threading.Thread other = new System.Threading.Thread(() => { try { DeviceInfoService.UpdateDeviceData(); } catch (WebException) { failed = true; } }) { IsBackground = true };
+            other.Start();
+            Assert.True(other.Join(20000));
+            Assert.True(failed);
+        }
+
         // Closes the dialog the code shows (the untrusted-answer form or the error message box)
         static bool CloseDialogs(Action action)
         {

@@ -104,10 +104,11 @@ namespace TORBENIX.Services {
 
         //Writes the overall receiver ini xml into a file
         protected static void StoreLocalDeviceData(string xml) {
-            TextWriter writer = new StreamWriter(LocalDeviceListFileName, false);
-            writer.Write(xml);
-            writer.Flush();
-            writer.Close();
+            using (TextWriter writer = new StreamWriter(LocalDeviceListFileName, false)) {
+                writer.Write(xml);
+                writer.Flush();
+                writer.Close();
+            }
         }
 
 
@@ -117,7 +118,6 @@ namespace TORBENIX.Services {
         public static void LoadDeviceData() {
             string rawData = LoadLocalDeviceData();
             if (rawData == null) {
-                DeviceInfoService._sync = new Object();
                 UpdateDeviceData();
             }
             else {
@@ -131,10 +131,11 @@ namespace TORBENIX.Services {
         protected static string LoadLocalDeviceData() {
             try {
                 if (File.Exists(LocalDeviceListFileName) == true) {
-                    TextReader reader = new StreamReader(LocalDeviceListFileName);
-                    string result = reader.ReadToEnd();
-                    reader.Close();
-                    return result;
+                    using (TextReader reader = new StreamReader(LocalDeviceListFileName)) {
+                        string result = reader.ReadToEnd();
+                        reader.Close();
+                        return result;
+                    }
                 }
                 else {
                     return null;
@@ -192,33 +193,36 @@ namespace TORBENIX.Services {
         public static void UpdateDeviceData() {
             //Making this thread safe
             Monitor.Enter(_sync);
+            try {
 
-            //Loading the data from the server
-            SupportService s = ServicesHelper.GetService<SupportService>();
+                //Loading the data from the server
+                SupportService s = ServicesHelper.GetService<SupportService>();
 
-            //Optional override of the web service url
-            if (TORBENIX.Basics.Help.Helper != null) {
-                if (File.Exists(System.IO.Path.Combine(TORBENIX.Basics.Help.Helper.ProgramDirectory, "WebserviceUrl_Devicelist.txt")) == true) {
-                    StreamReader urlReader = File.OpenText(System.IO.Path.Combine(TORBENIX.Basics.Help.Helper.ProgramDirectory, "WebserviceUrl_Devicelist.txt"));
-                    s.Url = urlReader.ReadLine();
-                    urlReader.Close();
+                //Optional override of the web service url
+                if (TORBENIX.Basics.Help.Helper != null) {
+                    if (File.Exists(System.IO.Path.Combine(TORBENIX.Basics.Help.Helper.ProgramDirectory, "WebserviceUrl_Devicelist.txt")) == true) {
+                        StreamReader urlReader = File.OpenText(System.IO.Path.Combine(TORBENIX.Basics.Help.Helper.ProgramDirectory, "WebserviceUrl_Devicelist.txt"));
+                        s.Url = urlReader.ReadLine();
+                        urlReader.Close();
+                    }
                 }
+
+                TORBENIX.Services.MediaInfoV04.QueryResponse r = TORBENIX.Basics.MetaDataService.GetDeviceList(s);
+
+                if (ServicesHelper.CheckResponseInfo(r.ResponseInfo) == false) {
+                    return;
+                }
+
+                //Caching the data
+                StoreLocalDeviceData(r.Response);
+
+                ParseDeviceData(r.Response);
+
             }
-
-            TORBENIX.Services.MediaInfoV04.QueryResponse r = TORBENIX.Basics.MetaDataService.GetDeviceList(s);
-
-            if (ServicesHelper.CheckResponseInfo(r.ResponseInfo) == false) {
+            finally {
+                //Last but not least... release our lock so other threads can run, also when the update failed...
                 Monitor.Exit(_sync);
-                return;
             }
-
-            //Caching the data
-            StoreLocalDeviceData(r.Response);
-
-            ParseDeviceData(r.Response);
-
-            //Last but not least... release our lock so other threads can run...
-            Monitor.Exit(_sync);
 
         }
 

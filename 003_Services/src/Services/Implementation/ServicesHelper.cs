@@ -127,9 +127,10 @@ namespace TORBENIX.Services {
                 case 998:
                     //Verbose if untrsuted
                     if (TORBENIX.Basics.DebugLog.Instance != null) TORBENIX.Basics.DebugLog.Instance.Flush();
-                    UntrustedErrorForm dialog1 = new UntrustedErrorForm();
-                    dialog1.ErrorText = message;
-                    if (dialog1.ShowDialog() == System.Windows.Forms.DialogResult.OK) dialog1.SendErrorFile();
+                    using (UntrustedErrorForm dialog1 = new UntrustedErrorForm()) {
+                        dialog1.ErrorText = message;
+                        if (dialog1.ShowDialog() == System.Windows.Forms.DialogResult.OK) dialog1.SendErrorFile();
+                    }
                     break;
 
                 //No errors -> return true

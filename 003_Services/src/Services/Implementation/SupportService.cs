@@ -9,8 +9,7 @@ namespace TORBENIX.Services {
 
 
         protected override WebRequest GetWebRequest(Uri uri) {
-            TORBENIX.Services.RequestInfo.ServiceCall[] calls = new RequestInfo.ServiceCall[staticCallsMade.Count];
-            staticCallsMade.CopyTo(calls, 0);
+            TORBENIX.Services.RequestInfo.ServiceCall[] calls = staticCallsMade.ToArray();
             TORBENIX.Services.RequestInfo.Instance.StoreGetWebRequest(uri, calls, false);
 
             return base.GetWebRequest(uri);

@@ -40,7 +40,7 @@ namespace TORBENIX.Services.SupportV04 {
         
         private bool useDefaultCredentialsSetExplicitly;
         
-        protected static System.Collections.Generic.List<TORBENIX.Services.RequestInfo.ServiceCall> staticCallsMade = new System.Collections.Generic.List<TORBENIX.Services.RequestInfo.ServiceCall>();
+        protected static System.Collections.Concurrent.BlockingCollection<TORBENIX.Services.RequestInfo.ServiceCall> staticCallsMade = new System.Collections.Concurrent.BlockingCollection<TORBENIX.Services.RequestInfo.ServiceCall>();
         
         /// <remarks/>
         public SupportV04Service() {
