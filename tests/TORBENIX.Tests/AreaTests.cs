@@ -110,6 +110,10 @@ namespace TORBENIX.Tests
             final = track.GetFinalAudioFormat(video);
             Assert.Equal(5 * Sec, final.StartTime.Ticks);
             Assert.Equal(55 * Sec, final.EndTime.Ticks);
+
+            // no formats: the area spans the recording
+            track.FormatList.Clear();
+            Assert.Equal(55 * Sec, track.GetFinalAudioFormat(video).EndTime.Ticks);
         }
 
         static AudioFormatArea Fmt(long from, long to, Ac3AudioTrack.Ac3Mode mode, Ac3AudioTrack.LfMode lfe)
@@ -194,6 +198,27 @@ namespace TORBENIX.Tests
             ChapterList chapters = (ChapterList)copy.ChapterList.Clone();
             chapters[0].Name = "x";
             Assert.Equal("Intro", c.Name);
+            ErrorArea error = new ErrorArea { ErrorStatus = ErrorArea.Status.Ignored };
+            error.PidList.Add(256);
+            ErrorArea errorCopy = (ErrorArea)error.Clone();
+            errorCopy.PidList.Add(257);
+            Assert.Equal(ErrorArea.Status.Ignored, errorCopy.ErrorStatus);
+            Assert.Single(error.PidList);
+        }
+
+        [Fact]
+        public void RecordingsWithoutTimestampSourceOrFormatCompareEqualAndStillShow()
+        {
+            VideoTrack a = new VideoTrack { FilePath = "a.xml", FormatList = new VideoFormatList() }, b = new VideoTrack { FilePath = "b.xml" };
+            Assert.Equal(0, a.CompareTo(a));
+            Assert.Equal(0, a.CompareTo(b));
+            Assert.Equal(-1, a.CompareTo(CutTrack()));
+            Assert.Equal(0, b.CompareTo2(a));
+            a.IsSourceMissing = b.IsSourceMissing = true;
+            Assert.Equal(0, a.CompareTo2(b));
+            Assert.Equal(1, CutTrack().CompareTo2(a));
+            a.IsSourceMissing = false;
+            Assert.StartsWith("a  ", a.ToString());
         }
     }
 }

@@ -61,6 +61,10 @@ namespace TORBENIX.Tests
                 DiskMenu menu = new DiskMenu();
                 menu.Name = "Main";
                 ProjectManager.Current.DiskMenus.Add(menu);
+                string same = Path.Combine(dir, "other", "Tatort.ts");
+                Directory.CreateDirectory(Path.GetDirectoryName(same));
+                File.WriteAllBytes(same, new byte[188]);
+                ProjectManager.AddVideoTrack(same);
 
                 ProjectManager.Save();
                 ProjectManager.Close();
@@ -70,7 +74,8 @@ namespace TORBENIX.Tests
 
                 Project project = ProjectManager.Load("My Disc");
                 Assert.Same(project, ProjectManager.Current);
-                Assert.Equal(new[] { "Tatort", "News" }, Names(project));
+                Assert.Equal(new[] { "Tatort", "News", "Tatort (2)" }, Names(project));
+                Assert.Equal(same, project.VideoTracks[2].FileSegments[0]);
                 VideoTrack track = project.VideoTracks[0];
                 Assert.Equal("Der Fall", track.Title);
                 Assert.Equal(2, track.FileSegments.Count);
@@ -176,6 +181,16 @@ namespace TORBENIX.Tests
             VideoTrack lost = ProjectManager.Load("Lost").VideoTracks[1];
             Assert.True(lost.IsSourceMissing);
             Assert.Equal("kept - uninitialized", lost.ToString());
+        }
+
+        [Fact]
+        public void AFailedAutosaveLeavesTheProjectItselfCurrent()
+        {
+            Project project = ProjectManager.New("Auto");
+            ProjectManager.AddVideoTrack(Recording("auto.ts"));
+            File.WriteAllText(Path.Combine(dir, "Auto"), "");   // a file where the project's folder goes
+            Assert.ThrowsAny<IOException>(() => ProjectManager.SaveAuto());
+            Assert.Same(project, ProjectManager.Current);
         }
 
         [Fact]

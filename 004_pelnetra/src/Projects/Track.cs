@@ -34,7 +34,7 @@ namespace TORBENIX.Projects
         public virtual int CompareTo(object obj)
         {
             Track tobj = (Track)obj;
-            return Convert.ToString(this.PID).CompareTo(Convert.ToString(tobj.PID));
+            return this.PID.CompareTo(tobj.PID);
         }
 
         #endregion
@@ -115,8 +115,11 @@ namespace TORBENIX.Projects
             long start = 0;
             long end = 0;
             
-            audio.Mode = this.FormatList[0].Mode;
-            audio.Ac3LfMode = this.FormatList[0].Ac3LfMode;
+            if (this.FormatList.Count > 0)
+            {
+                audio.Mode = this.FormatList[0].Mode;
+                audio.Ac3LfMode = this.FormatList[0].Ac3LfMode;
+            }
             audio.StartTime = audio.EndTime = new Timestamp(0);
             
             if (videoTrack != null)

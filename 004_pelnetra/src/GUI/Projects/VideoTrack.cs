@@ -370,7 +370,7 @@ namespace TORBENIX.Projects
                   FileName + "  "
                 + (duration / 1000).ToString("#.0") + " sec."
                 + " (PID=" + pcrPID.ToString() + "), "
-                + FormatList.TotalVideoFormatArea.ResolutionAndAspectAsString();
+                + FormatList.TotalVideoFormatArea?.ResolutionAndAspectAsString();
         }
 
         [XmlIgnore]
@@ -498,7 +498,7 @@ namespace TORBENIX.Projects
             // ascending timestamp order
 
             if (this.LastPts == null)
-                return -1;
+                return other.LastPts == null ? 0 : -1;
             if (other.LastPts == null)
                 return 1;
 
@@ -509,14 +509,14 @@ namespace TORBENIX.Projects
         {
             VideoTrack other = (VideoTrack)obj;
 
-            if (this.IsSourceMissing)
+            if (this.IsSourceMissing && !other.IsSourceMissing)
                 return -1;
-            if (other.IsSourceMissing)
+            if (other.IsSourceMissing && !this.IsSourceMissing)
                 return 1;
 
-            if (!this.Scanned)
+            if (!this.Scanned && other.Scanned)
                 return -1;
-            if (!other.Scanned)
+            if (!other.Scanned && this.Scanned)
                 return 1;
 
             return this.CompareTo(other);
@@ -593,15 +593,20 @@ namespace TORBENIX.Projects
             Stream stream = null;
             BinaryWriter writer = null;
 
-            stream = new FileStream(fileName, FileMode.Create, FileAccess.Write, FileShare.None);
-            writer = new BinaryWriter(stream);
+            try
+            {
+                stream = new FileStream(fileName, FileMode.Create, FileAccess.Write, FileShare.None);
+                writer = new BinaryWriter(stream);
 
-            Basics.Utilities.SerializeDictionary<long, long>(writer, this);
-
-            if (writer != null)
-                writer.Close();
-            if (stream != null)
-                stream.Close();
+                Basics.Utilities.SerializeDictionary<long, long>(writer, this);
+            }
+            finally
+            {
+                if (writer != null)
+                    writer.Close();
+                if (stream != null)
+                    stream.Close();
+            }
         }
 
         public static TimestampToPositionDictionary Load(string fileName)
@@ -610,14 +615,19 @@ namespace TORBENIX.Projects
             BinaryReader reader = null;
             TimestampToPositionDictionary ttp = new TimestampToPositionDictionary();
 
-            stream = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.Read);
-            reader = new BinaryReader(stream);
-            Basics.Utilities.DeserializeDictionary<long, long>(reader, ref ttp);
-
-            if (reader != null)
-                reader.Close();
-            if (stream != null)
-                stream.Close();
+            try
+            {
+                stream = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.Read);
+                reader = new BinaryReader(stream);
+                Basics.Utilities.DeserializeDictionary<long, long>(reader, ref ttp);
+            }
+            finally
+            {
+                if (reader != null)
+                    reader.Close();
+                if (stream != null)
+                    stream.Close();
+            }
 
             return ttp;
         }

@@ -120,7 +120,8 @@ namespace TORBENIX.Projects
             area.End = this.End;
             area.StartTime = this.StartTime;
             area.EndTime = this.EndTime;
-            area.PidList = this.PidList;
+            area.PidList = new List<long>(this.PidList);
+            area.ErrorStatus = this.ErrorStatus;
 
             return area;
         }

@@ -321,6 +321,7 @@ namespace TORBENIX.Projects.DiskMenus
                         
                         MemoryStream memStrm = new MemoryStream();
                         img.Save(memStrm, ImageFormat.Png);
+                        img.Dispose();
                         memStrm.Position = 0;
                         
                         this.Image =Image.FromStream(memStrm);
@@ -330,6 +331,8 @@ namespace TORBENIX.Projects.DiskMenus
                         this.Image = Bitmap.FromFile(this.imageFile);
                     }
                 }
+                else
+                    this.Image = null;
             }
         }
 

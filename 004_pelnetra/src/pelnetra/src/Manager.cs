@@ -128,23 +128,30 @@ namespace TORBENIX.Projects
 			Project previous = current;
 			Project project = changeName ? current : (Project)current.Clone();
 			current = project;
-			project.Name = name;
-			string folder = ProjectFolder(name);
-			Directory.CreateDirectory(folder);
-
-			// the recordings and menus beside the project file
-			foreach (VideoTrack track in project.VideoTracks)
+			try
 			{
-				track.FilePath = Path.Combine(folder, track.FileName + ".xml");
-				track.Save();
-			}
-			foreach (DiskMenu menu in project.DiskMenus)
-				menu.Save();
+				project.Name = name;
+				string folder = ProjectFolder(name);
+				Directory.CreateDirectory(folder);
 
-			XmlSerializer ser = new XmlSerializer(typeof(Project));
-			using (StreamWriter writer = new StreamWriter(folder + ".xml", false, Encoding.UTF8))
-				ser.Serialize(writer, project);
-			current = previous;
+				// the recordings and menus beside the project file
+				foreach (VideoTrack track in project.VideoTracks)
+				{
+					track.FilePath = Path.Combine(folder, track.FileName + ".xml");
+					track.Save();
+				}
+				foreach (DiskMenu menu in project.DiskMenus)
+					menu.Save();
+
+				XmlSerializer ser = new XmlSerializer(typeof(Project));
+				using (StreamWriter writer = new StreamWriter(folder + ".xml", false, Encoding.UTF8))
+					ser.Serialize(writer, project);
+			}
+			finally
+			{
+				// also when saving failed: the project itself stays current, not its copy
+				current = previous;
+			}
 
 			if (changeName)
 			{
@@ -273,6 +280,9 @@ namespace TORBENIX.Projects
 		{
 			VideoTrack track = new VideoTrack();
 			track.Name = Path.GetFileNameWithoutExtension(filename);
+			// a recording of the same name from another folder is numbered: its file beside the project is its own
+			for (int n = 2; current.VideoTracks.IndexByName(track.ValidName) >= 0; n++)
+				track.Name = Path.GetFileNameWithoutExtension(filename) + " (" + n + ")";
 			track.FilePath = Path.Combine(ProjectFolder(current.Name), track.ValidName + ".xml");
 			track.FileSegments = new StringCollection();
 			track.FileSegments.Add(filename);

@@ -347,6 +347,7 @@ namespace TORBENIX.Projects.DiskMenus
 			}
 		}
 
+		[TypeConverter(typeof(LinkChapterConverter))]
 		[XmlAttribute]
 		public int Chapter
 		{
