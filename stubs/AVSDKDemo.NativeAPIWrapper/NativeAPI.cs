@@ -1,5 +1,5 @@
 // Stand-in for the burner SDK (AVSDKDemo.NativeAPIWrapper, the wrapper of the native burning library that
-// 005_part's Writer.Writer calls). Its burners are the virtual recorders of TORBENIX_RECORDERS (VirtualRecorders.cs).
+// src/Writer's Writer.Writer calls). Its burners are the virtual recorders of TORBENIX_RECORDERS (VirtualRecorders.cs).
 using System;
 using System.Collections.Generic;
 using System.IO;
