@@ -33,7 +33,7 @@ namespace TORBENIX.Basics
         /// <summary>
         /// Converts a raw 33 bit PTS value as read from the stream.
         /// </summary>
-        public static Timestamp Convertron(long pts)
+        public static Timestamp FromPts(long pts)
         {
             return new Timestamp(pts & PtsMask);
         }

@@ -126,8 +126,8 @@ namespace TORBENIX.Projects
             {
                 start = videoTrack.Start;
                 end = videoTrack.End;
-                audio.StartTime = Timestamp.Convertron(start);
-                audio.EndTime = Timestamp.Convertron(end);
+                audio.StartTime = Timestamp.FromPts(start);
+                audio.EndTime = Timestamp.FromPts(end);
             }
             else if (this.FormatList.Count > 0)
             {

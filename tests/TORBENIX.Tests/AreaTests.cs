@@ -47,7 +47,7 @@ namespace TORBENIX.Tests
             Assert.Equal(10001.0, c.ToMilliseconds());
             Assert.Equal(10 * Sec, a.Ticks); // += makes a new value, the shared one stays
             Assert.Equal("00:00:10.001", c.ToString());
-            Assert.Equal(5L, Timestamp.Convertron(0x200000005L).Ticks); // 33 bit PTS wraps
+            Assert.Equal(5L, Timestamp.FromPts(0x200000005L).Ticks); // 33 bit PTS wraps
         }
 
         [Fact]
