@@ -275,7 +275,7 @@ namespace TORBENIX.Authoring
             this.Name = "FinalizeForm";
             this.StartPosition = FormStartPosition.CenterScreen;
             this.Text = "Finalize";
-            this.Activated += new EventHandler(this.AdvSettingsForm_Activated);
+            this.Activated += new EventHandler(this.FinalizeForm_Activated);
             this.Closed += new EventHandler(this.FinalizeForm_Closed);
             this.groupBoxWriteDisc.ResumeLayout(false);
             this.groupBoxWriteIso.ResumeLayout(false);
@@ -563,7 +563,7 @@ namespace TORBENIX.Authoring
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void AdvSettingsForm_Activated(object sender, EventArgs e)
+        private void FinalizeForm_Activated(object sender, EventArgs e)
         {
             // the disc may have changed while the window was in the background
             if (this._writerIf == null || string.IsNullOrEmpty(this._writerIf.SelectedDevice) || (this.workThread != null && this.workThread.IsAlive))

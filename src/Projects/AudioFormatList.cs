@@ -6,7 +6,7 @@ namespace TORBENIX.Projects
     public class AudioFormatList : BaseAreaList<AudioFormatArea, AudioFormatList>
     {
 
-        public AudioFormatArea GetVideoFormatArea(Timestamp timestamp)
+        public AudioFormatArea GetAudioFormatArea(Timestamp timestamp)
         {
             foreach (AudioFormatArea area in this)
             {

@@ -103,8 +103,8 @@ namespace TORBENIX.Tests
             Assert.Equal(60 * Sec, final.EndTime.Ticks);
 
             // the format lookup: start inside, end outside
-            Assert.Same(track.FormatList[1], track.FormatList.GetVideoFormatArea(new Timestamp(10 * Sec)));
-            Assert.Null(track.FormatList.GetVideoFormatArea(new Timestamp(60 * Sec)));
+            Assert.Same(track.FormatList[1], track.FormatList.GetAudioFormatArea(new Timestamp(10 * Sec)));
+            Assert.Null(track.FormatList.GetAudioFormatArea(new Timestamp(60 * Sec)));
 
             VideoTrack video = new VideoTrack { FirstPts = new Timestamp(5 * Sec), LastPts = new Timestamp(55 * Sec) };
             final = track.GetFinalAudioFormat(video);
