@@ -28,8 +28,8 @@ namespace TORBENIX.Authoring
 
             string dataDirectory = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "TORBENIX");
             TORBENIX.Basics.Help.Helper = new TORBENIX.Basics.Help(Application.StartupPath, dataDirectory);
-            Project.DefaultProjectName = Path.Combine(dataDirectory, "Projects");
-            Directory.CreateDirectory(Project.DefaultProjectName);
+            Project.ProjectsPath = Path.Combine(dataDirectory, "Projects");
+            Directory.CreateDirectory(Project.ProjectsPath);
 
             Project project = ProjectManager.CheckProjectExists(args[0]) ? ProjectManager.Load(args[0]) : ProjectManager.New(args[0]);
             string verb = args.Length > 1 ? args[1] : "";

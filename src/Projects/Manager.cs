@@ -165,7 +165,7 @@ namespace TORBENIX.Projects
 		{
 			Project project = new Project();
 			project.Name = name;
-			return Path.Combine(Project.DefaultProjectName, project.ValidName);
+			return Path.Combine(Project.ProjectsPath, project.ValidName);
 		}
 		#endregion
 		

@@ -166,7 +166,7 @@ namespace TORBENIX.Projects
             set { recording = value; }
         }
 
-        public static string DefaultProjectName
+        public static string ProjectsPath
         {
             get { return projectsPath ; }
             set { projectsPath = value; }

@@ -56,7 +56,7 @@ namespace TORBENIX.Tests
 
         static Project NewProject(DiskMenu menu)
         {
-            Project.DefaultProjectName = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            Project.ProjectsPath = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
             Project project = ProjectManager.New("Editor");
             menu.Name = "Main";
             project.DiskMenus.Add(menu);

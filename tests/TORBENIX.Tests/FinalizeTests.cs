@@ -26,7 +26,7 @@ namespace TORBENIX.Tests
         {
             Directory.CreateDirectory(Path.Combine(dir, "rec", "Burner1"));
             Environment.SetEnvironmentVariable("TORBENIX_RECORDERS", Path.Combine(dir, "rec"));
-            Project.DefaultProjectName = Path.Combine(dir, "projects");
+            Project.ProjectsPath = Path.Combine(dir, "projects");
             AuthoringPreferences preferences = new AuthoringPreferences();
             preferences.OutputFolder = Path.Combine(dir, "out");
             preferences.TemporaryFolder = Path.Combine(dir, "tmp");

@@ -28,7 +28,7 @@ namespace TORBENIX.Tests
 
         static Project NewProject(string dir)
         {
-            Project.DefaultProjectName = dir;
+            Project.ProjectsPath = dir;
             Project project = ProjectManager.New("Menu Test");
             foreach (string name in new[] { "Intro", "Feature" })
                 project.VideoTracks.Add(new VideoTrack { Name = name, ChapterList = new ChapterList() });

@@ -19,7 +19,7 @@ namespace TORBENIX.Tests
         {
             dir = Path.Combine(Path.GetTempPath(), "tbx-model-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
-            Project.DefaultProjectName = dir;
+            Project.ProjectsPath = dir;
         }
 
         string Recording(string name)

@@ -103,7 +103,7 @@ namespace TORBENIX.Projects.DiskMenus
 				Project current = ProjectManager.Current;
 				if (current != null && current.DiskMenus != null && current.DiskMenus.IndexOf(this) != -1)
 					project = current.ValidName;
-				return Path.Combine(Project.DefaultProjectName, project ?? string.Empty);
+				return Path.Combine(Project.ProjectsPath, project ?? string.Empty);
 			}
 		}
 
@@ -280,7 +280,7 @@ namespace TORBENIX.Projects.DiskMenus
 		/// <returns>A <see cref="DiskMenu"/> that is deserialized from a specified <see cref="XmlTextReader"/></returns>
 		public static DiskMenu Load(string projectName, string fileName)
 		{
-			string path = Path.Combine(Path.Combine(Project.DefaultProjectName, projectName), fileName);
+			string path = Path.Combine(Path.Combine(Project.ProjectsPath, projectName), fileName);
 			using (StreamReader reader = new StreamReader(path, System.Text.Encoding.UTF8))
 			{
 				DiskMenu menu = (DiskMenu)new XmlSerializer(typeof(DiskMenu)).Deserialize(reader);
