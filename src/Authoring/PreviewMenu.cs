@@ -49,11 +49,11 @@ namespace TORBENIX.Authoring
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public PreviewMenu(string filename, bool widescrren)
+        public PreviewMenu(string filename, bool widescreen)
         {
             this.InitializeComponent();
             this.filename = filename;
-            this.widescreen = widescrren;
+            this.widescreen = widescreen;
             // the menu file as the disc shows it: 4:3 or 16:9 on the screen, whatever the menu's own size
             DiskMenu menu = DiskMenu.Load(Path.GetFileName(Path.GetDirectoryName(filename)), filename);
             MenuLayout layout = new MenuLayout();

@@ -27,7 +27,7 @@ namespace TORBENIX.Services {
         //Returns an actual service
         public static T GetService<T>() where T : SoapHttpClientProtocol, new() {
 
-            ServicePointManager.ServerCertificateValidationCallback = new RemoteCertificateValidationCallback(customXertificateValidation);
+            ServicePointManager.ServerCertificateValidationCallback = new RemoteCertificateValidationCallback(customCertificateValidation);
 
             //Creating new websevice instance
             T webservice = new T();
@@ -37,7 +37,7 @@ namespace TORBENIX.Services {
         }
 
         // The following method is invoked by the RemoteCertificateValidationDelegate.
-        internal static bool customXertificateValidation(object sender, X509Certificate cert, X509Chain chain, SslPolicyErrors error) {
+        internal static bool customCertificateValidation(object sender, X509Certificate cert, X509Chain chain, SslPolicyErrors error) {
             // Only a valid, signed certificate is accepted.
             if (error == System.Net.Security.SslPolicyErrors.None) {
                 return true;
@@ -127,9 +127,9 @@ namespace TORBENIX.Services {
                 case 998:
                     //Verbose if untrsuted
                     if (TORBENIX.Basics.DebugLog.Instance != null) TORBENIX.Basics.DebugLog.Instance.Flush();
-                    using (UntrustedErrorForm dialog1 = new UntrustedErrorForm()) {
-                        dialog1.ErrorText = message;
-                        if (dialog1.ShowDialog() == System.Windows.Forms.DialogResult.OK) dialog1.SendErrorFile();
+                    using (UntrustedErrorForm dialog = new UntrustedErrorForm()) {
+                        dialog.ErrorText = message;
+                        if (dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK) dialog.SendErrorFile();
                     }
                     break;
 

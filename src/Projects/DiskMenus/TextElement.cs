@@ -443,9 +443,9 @@ namespace TORBENIX.Projects.DiskMenus
 			return base.ConvertTo(context, culture, value, destinationType);
 		}
 
-		private Link GetParent(ITypeDescriptorContext w)
+		private Link GetParent(ITypeDescriptorContext context)
 		{
-			return LinkChapterConverter.GetLink(w);
+			return LinkChapterConverter.GetLink(context);
 		}
 
 		/// <summary>
@@ -529,17 +529,17 @@ namespace TORBENIX.Projects.DiskMenus
 			}
 			return base.ConvertTo(context, culture, value, destinationType);
 		}
-		private Link GetParent(ITypeDescriptorContext w)
+		private Link GetParent(ITypeDescriptorContext context)
 		{
-			return GetLink(w);
+			return GetLink(context);
 		}
 
 		/// <summary>
 		/// The link of the object the property grid shows (a Link or a button element).
 		/// </summary>
-		internal static Link GetLink(ITypeDescriptorContext w)
+		internal static Link GetLink(ITypeDescriptorContext context)
 		{
-			object instance = w == null ? null : w.Instance;
+			object instance = context == null ? null : context.Instance;
 			if (instance is object[] && ((object[])instance).Length > 0)
 				instance = ((object[])instance)[0];
 			if (instance is ButtonElement)
