@@ -167,7 +167,7 @@ namespace TORBENIX.Projects.DiskMenus
 			get { return this.aspectRatio; }
 			set
 			{
-				if (Read("aspectRatio", value, ref this.aspectRatio))
+				if (SetField("aspectRatio", value, ref this.aspectRatio))
 				{
 					MarkChanged("aspectRatio");
 					this.size.Width = TORBENIX.Basics.VideoHandling.GetMenuWidth(this.aspectRatio);
@@ -196,7 +196,7 @@ namespace TORBENIX.Projects.DiskMenus
 			}
 			set
 			{
-				if (Read("focusColor", value, ref this.focusColor))
+				if (SetField("focusColor", value, ref this.focusColor))
 				{
 					MarkChanged("focusColor");
 				}
@@ -209,7 +209,7 @@ namespace TORBENIX.Projects.DiskMenus
 			get { return this.audioFile; }
 			set
 			{
-				if (this.Read("audioFile", value, ref this.audioFile))
+				if (this.SetField("audioFile", value, ref this.audioFile))
 				{
 					MarkChanged("audioFile");
 				}
@@ -225,7 +225,7 @@ namespace TORBENIX.Projects.DiskMenus
 
 		public void SetAudioLength(string length)
 		{
-			if (Read("audioLength", length, ref this.audioLength))
+			if (SetField("audioLength", length, ref this.audioLength))
 				MarkChanged("Audiolänge ("+AudioLength+"-->"+length+")");
 		}
 
@@ -237,7 +237,7 @@ namespace TORBENIX.Projects.DiskMenus
 			get { return this.jumpBack; }
 			set
 			{
-				if (Read("jumpBack", value, ref this.jumpBack))
+				if (SetField("jumpBack", value, ref this.jumpBack))
 					MarkChanged("jumpBack");
 			}
 		}
@@ -317,7 +317,7 @@ namespace TORBENIX.Projects.DiskMenus
 		/// <summary>
 		/// Sets field to value when they differ; returns true when it changed.
 		/// </summary>
-		private bool Read<T>(string name, T value, ref T field)
+		private bool SetField<T>(string name, T value, ref T field)
 		{
 			if (EqualityComparer<T>.Default.Equals(field, value))
 				return false;

@@ -117,7 +117,7 @@ namespace TORBENIX.Projects.DiskMenus
         /// <summary>
         /// Sets field to value when they differ; returns true when it changed.
         /// </summary>
-        protected bool Read<T>(string name, T value, ref T field)
+        protected bool SetField<T>(string name, T value, ref T field)
         {
             if (EqualityComparer<T>.Default.Equals(field, value))
                 return false;

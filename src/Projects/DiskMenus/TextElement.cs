@@ -213,7 +213,7 @@ namespace TORBENIX.Projects.DiskMenus
 			get { return this.font; }
 			set
 			{
-				if (this.Read("font", value, ref this.font))
+				if (this.SetField("font", value, ref this.font))
 				{
 					MarkChanged("font");
 				}
@@ -226,7 +226,7 @@ namespace TORBENIX.Projects.DiskMenus
 			get { return this.textColor; }
 			set
 			{
-				if (Read("textColor", value, ref this.textColor))
+				if (SetField("textColor", value, ref this.textColor))
 					this.MarkChanged("textColor");
 			}
 		}
@@ -237,7 +237,7 @@ namespace TORBENIX.Projects.DiskMenus
 			get { return this.backColor; }
 			set
 			{
-				if (Read("backColor", value, ref this.backColor))
+				if (SetField("backColor", value, ref this.backColor))
 					this.MarkChanged("backColor");
 			}
 		}
@@ -247,7 +247,7 @@ namespace TORBENIX.Projects.DiskMenus
 			get { return this.invertHighlight; }
 			set
 			{
-				if (Read("invertHighlight", value, ref this.invertHighlight))
+				if (SetField("invertHighlight", value, ref this.invertHighlight))
 					MarkChanged("invertHighlight");
 			}
 		}
@@ -257,7 +257,7 @@ namespace TORBENIX.Projects.DiskMenus
 			get { return this.shadow; }
 			set
 			{
-				if (Read("shadow", value, ref this.shadow))
+				if (SetField("shadow", value, ref this.shadow))
 					MarkChanged("shadow");
 			}
 		}
@@ -267,7 +267,7 @@ namespace TORBENIX.Projects.DiskMenus
 			get { return this.alignment; }
 			set
 			{
-				if (Read("alignment", value, ref this.alignment))
+				if (SetField("alignment", value, ref this.alignment))
 				{
 					MarkChanged("alignment");
 				}
@@ -280,7 +280,7 @@ namespace TORBENIX.Projects.DiskMenus
 			get { return this.glowColor; }
 			set
 			{
-				if (Read("glowColor", value, ref this.glowColor))
+				if (SetField("glowColor", value, ref this.glowColor))
 					MarkChanged("glowColor");
 			}
 		}
@@ -290,7 +290,7 @@ namespace TORBENIX.Projects.DiskMenus
 			get { return this.glow; }
 			set
 			{
-				if (Read("glow", value, ref this.glow))
+				if (SetField("glow", value, ref this.glow))
 					MarkChanged("glow");
 			}
 		}
