@@ -44,7 +44,7 @@ namespace TORBENIX.Authoring
 			{
                 // info code to get all interno rw devices
                 List< _CdRomUsage > lstCdRomUsage;
-                List<String> lstStr = null;
+                List<String> lstStr;
                 bool bCheckIOInstall = IsInstalled;
                 string sDriveUsagePath = System.IO.Path.ChangeExtension(m_ImgBurnExe, ".exe.driveusage.xml");
 
@@ -170,7 +170,7 @@ namespace TORBENIX.Authoring
                         }
                         else
                         {
-                            cm.Progress = (int)(100);
+                            cm.Progress = (int)(CommonVars.CommonVarsKey.Range);
                             cm.Progress = 0;
                         }
                         return bRet;
@@ -207,15 +207,14 @@ namespace TORBENIX.Authoring
             {
                 if (! DiskProject.BurnImageIsAvalible()) return false;
                 
-                sImagePath = DiskProject.CombinedProjectFolder;
                 if (DiskProject.BlueRayIsFactoryCompatibel)
                 {
                     WriteSetupFile("burnimage", BluRayType.Image);
                 }
                 else
                 {
-                    List<FileInfo> lfiOut = null;
-                    List<FileInfo> lfi = ImgBurnLayout.GetLayoutFileList(DiskProject.CombinedProjectFolder, true, null, out lfiOut);
+                    List<FileInfo> lfiOut;
+                    ImgBurnLayout.GetLayoutFileList(DiskProject.CombinedProjectFolder, true, null, out lfiOut);
                     // Write layout
                     if (! ImgBurnLayout.WriteLayoutFile(this.DiskProject.CombinedProjectFolder, lfiOut, BluRayType.Image, this.DiskProject, progressHandle)) return false;
                 }
@@ -232,7 +231,6 @@ namespace TORBENIX.Authoring
 
             if (! String.IsNullOrEmpty(folder))
             {
-                string dev = String.Empty;
                 dbi = new _DiskBurnerId(folder);
 
                 if (DiskProject.FormatType == DiskProject.Type.format2)
@@ -267,8 +265,8 @@ namespace TORBENIX.Authoring
                     }
                     else
                     {
-                        List<FileInfo> lfiOut = null;
-                        List<FileInfo> lfi = ImgBurnLayout.GetLayoutFileList(folder, false, null, out lfiOut);
+                        List<FileInfo> lfiOut;
+                        ImgBurnLayout.GetLayoutFileList(folder, false, null, out lfiOut);
                         bRet = ImgBurnLayout.WriteLayoutFile(folder, lfiOut, BluRayType.Movie, this.DiskProject, progressHandle);
                         if (bRet)
                         {
@@ -283,9 +281,8 @@ namespace TORBENIX.Authoring
 
         public override bool CreateDvdImage(string videoTsFolder, string imagePath, IntPtr progressHandle)
         {
-            List<FileInfo> lFi = new List<FileInfo>();           
             this.DiskProject.isoName = imagePath;
-            lFi = WriterInterfaceGeneric.FindVrFolders(videoTsFolder);
+            List<FileInfo> lFi = WriterInterfaceGeneric.FindVrFolders(videoTsFolder);
             return ImgBurnLayout.WriteLayoutFile(System.IO.Path.GetDirectoryName(imagePath), lFi, BluRayType.none, this.DiskProject, progressHandle);
         }
 

@@ -152,7 +152,7 @@ namespace TORBENIX.Projects
                     return videotrackfiles;
                 string[] a = new string[videotracks.Count];
                 for (int i = 0; i < videotracks.Count; i++)
-                    a[i] = (videotracks[i] as VideoTrack).FileName;
+                    a[i] = videotracks[i].FileName;
                 return a;
             }
             set { videotrackfiles = value; }
@@ -245,9 +245,9 @@ namespace TORBENIX.Projects
             //clone some videotrack vars manually, I've not yet spent the time to do it properly with reflection
             for (int i = 0; i < o.VideoTracks.Count; i++)
             {
-                ((VideoTrack)o.VideoTracks[i]).MenuUsageCount = ((VideoTrack)this.VideoTracks[i]).MenuUsageCount;
-                ((VideoTrack)o.VideoTracks[i]).RemuxSize = ((VideoTrack)this.VideoTracks[i]).RemuxSize;
-                ((VideoTrack)o.VideoTracks[i]).IsOK = ((VideoTrack)this.VideoTracks[i]).IsOK;
+                o.VideoTracks[i].MenuUsageCount = this.VideoTracks[i].MenuUsageCount;
+                o.VideoTracks[i].RemuxSize = this.VideoTracks[i].RemuxSize;
+                o.VideoTracks[i].IsOK = this.VideoTracks[i].IsOK;
 
             }
 
@@ -258,7 +258,7 @@ namespace TORBENIX.Projects
             o.Recording = this.Recording;
 
             //recreate StartupMenu reference
-            o.DiskMenus.StartupMenu = (DiskMenu) o.DiskMenus[this.DiskMenus.StartupMenu.Name];
+            o.DiskMenus.StartupMenu = o.DiskMenus[this.DiskMenus.StartupMenu.Name];
             
 
             return o;

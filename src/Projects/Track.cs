@@ -112,9 +112,6 @@ namespace TORBENIX.Projects
         {
             AudioFormatArea audio = new AudioFormatArea();
             
-            long start = 0;
-            long end = 0;
-            
             if (this.FormatList.Count > 0)
             {
                 audio.Mode = this.FormatList[0].Mode;
@@ -124,10 +121,8 @@ namespace TORBENIX.Projects
             
             if (videoTrack != null)
             {
-                start = videoTrack.Start;
-                end = videoTrack.End;
-                audio.StartTime = Timestamp.FromPts(start);
-                audio.EndTime = Timestamp.FromPts(end);
+                audio.StartTime = Timestamp.FromPts(videoTrack.Start);
+                audio.EndTime = Timestamp.FromPts(videoTrack.End);
             }
             else if (this.FormatList.Count > 0)
             {

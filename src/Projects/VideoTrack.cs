@@ -535,9 +535,7 @@ namespace TORBENIX.Projects
 
             fileSizeSum -= CutList.TotalCuttedBytes;
 
-            int value = 2048;
-
-            return QuickMath.UpRound(fileSizeSum, value);
+            return QuickMath.UpRound(fileSizeSum, 2048);
         }
 
         public VideoFormatArea GetFinalVideoFormat()
@@ -558,14 +556,13 @@ namespace TORBENIX.Projects
 
         public override object Clone()
         {
-            VideoTrack track = new VideoTrack();
             MemoryStream ms = new MemoryStream();
 
             // will clone members that are [XmlIgnore]'d manually
             XmlSerializer ser = new XmlSerializer(typeof(VideoTrack));
             ser.Serialize(ms, this);
             ms.Position = 0;
-            track = (VideoTrack)ser.Deserialize(ms);
+            VideoTrack track = (VideoTrack)ser.Deserialize(ms);
 
             // set [XmlIgnore]'d members
             track.Key = this.Key;

@@ -97,8 +97,7 @@ namespace TORBENIX.Services {
         //Gets the filename of the local caching file for device data
         internal static string LocalDeviceListFileName {
             get {
-                string targetPath = TORBENIX.Basics.FileHandling.CombinePaths((TORBENIX.Basics.Help.Helper == null ? Application.StartupPath : TORBENIX.Basics.Help.Helper.DataDirectory), "Funk_devices.xml");
-                return targetPath;
+                return TORBENIX.Basics.FileHandling.CombinePaths((TORBENIX.Basics.Help.Helper == null ? Application.StartupPath : TORBENIX.Basics.Help.Helper.DataDirectory), "Funk_devices.xml");
             }
         }
 

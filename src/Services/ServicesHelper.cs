@@ -16,7 +16,7 @@ namespace TORBENIX.Services {
         //Testing the service
         public static bool TestService() {
             try {
-                SupportV04.SupportV04Service s = GetService<SupportV04.SupportV04Service>();
+                GetService<SupportV04.SupportV04Service>();
                 return true;
             }
             catch {
@@ -30,9 +30,7 @@ namespace TORBENIX.Services {
             ServicePointManager.ServerCertificateValidationCallback = new RemoteCertificateValidationCallback(customCertificateValidation);
 
             //Creating new websevice instance
-            T webservice = new T();
-
-            return webservice;
+            return new T();
 
         }
 

@@ -451,7 +451,7 @@ namespace TORBENIX.Authoring.DiskMenus
                 foreach (Element element in this.menu.Elements)
                     if (rectangle.Value.IntersectsWith(element.Bounds))
                         found.Add(element);
-                this.SelectedElement = found.Count == 0 ? null : found.Count == 1 ? (object)found[0] : found.ToArray();
+                this.SelectedElement = found.Count == 0 ? null : found.Count == 1 ? found[0] : found.ToArray();
             }
             this.Invalidate();
         }
