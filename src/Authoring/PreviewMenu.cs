@@ -59,7 +59,7 @@ namespace TORBENIX.Authoring
             MenuLayout layout = new MenuLayout();
             layout.Menu = menu;
             this.pictureBox.Image = layout.Render();
-            this.ClientSize = new Size(this.widescreen ? 1024 : 768, 576);
+            this.ClientSize = new Size(this.widescreen ? 1024 : 768, TORBENIX.Basics.VideoHandling.MenuHeight);
             this.Text = "Menu preview - " + menu.Name + (this.widescreen ? " (16:9)" : " (4:3)");
         }
 

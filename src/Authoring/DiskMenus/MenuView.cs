@@ -28,7 +28,7 @@ namespace TORBENIX.Authoring.DiskMenus
             this.InitializeComponent();
             this.menu = menu;
             this.Text = "Menu - " + menu.Name;
-            int height = menu.AspectRatio == AspectRatio.AR_16_9 ? 432 : 576;
+            int height = menu.AspectRatio == AspectRatio.AR_16_9 ? 432 : VideoHandling.MenuHeight;
             this.ClientSize = new Size(768 + this.propertyGrid.Width, height + this.toolStrip.Height);
             this.editor.Menu = menu;
             this.gridComboBox.Text = this.editor.Grid.ToString();

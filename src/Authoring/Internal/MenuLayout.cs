@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.IO;
 using System.Runtime.CompilerServices;
+using TORBENIX.Basics;
 using TORBENIX.Projects.DiskMenus;
 using Image = System.Drawing.Image;
 using Size = System.Drawing.Size;
@@ -21,7 +22,7 @@ namespace TORBENIX.Authoring.Internal
         public MenuLayout()
         {
             this.modes = new Dictionary<Element, int>();
-            this.size = new Size(720, 576);
+            this.size = new Size(720, VideoHandling.MenuHeight);
         }
 
         /// <summary>
