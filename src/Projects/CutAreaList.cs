@@ -33,7 +33,7 @@ namespace TORBENIX.Projects
 		}
 	}
 
-	#region OtherStreamDictionary
+	#region TrackDictionary
 	public class TrackDictionary : Dictionary<long, Track>
 	{
 		public TrackDictionary()
@@ -41,7 +41,7 @@ namespace TORBENIX.Projects
 	}
 	#endregion
 
-	#region OtherStreamList
+	#region OtherTrackList
 	public class OtherTrack : Track
 	{
 		#region Fields
